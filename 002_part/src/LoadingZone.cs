@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LoadingZone : MonoBehaviour
+{
+	private LoadLevel loader;
+
+	public int level;
+	// Use this for initialization
+	void Start ()
+    {
+        GameObject obj = GameObject.Find("LevelLoader");
+        if (obj)
+        {
+            loader = obj.GetComponent<LoadLevel>();
+        }
+
+        if (!loader)
+        {
+            Destroy(this.gameObject);
+        }
+	}
+	
+}
