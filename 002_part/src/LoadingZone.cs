@@ -21,4 +21,8 @@ public class LoadingZone : MonoBehaviour
         }
 	}
 	
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.CompareTag("Player")) loader.loadLevel(level);
+	}
 }
