@@ -15,7 +15,7 @@ public class LoadLevel : MonoBehaviour
     {
         GameObject obj = GameObject.Find("Overlay").gameObject;
         fadeImage = obj.GetComponent<Image>();
-        PlayerPrefs.SetString("name", "Girl");
+        if (!PlayerPrefs.HasKey("name")) PlayerPrefs.SetString("name", "Girl");
     }
 
     public void Quit()

@@ -207,12 +207,12 @@ namespace UnityEngine
                     Send(mb, message, args);
         }
 
-        /// <summary>Sends a message to every active script of an object (physics and mouse events).</summary>
+        /// <summary>Sends a physics message to every script of an active object; as in Unity, disabled scripts get it too.</summary>
         internal static void SendToObject(GameObject g, string message, params object[] args)
         {
             if (g == null || g.destroyed || !g.activeInHierarchy) return;
             foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList())
-                if (mb.enabled && !mb.destroyed) Send(mb, message, args);
+                if (!mb.destroyed) Send(mb, message, args);
         }
 
         internal static MethodInfo FindMethod(Type type, string name, int args)

@@ -82,7 +82,7 @@ namespace UnityEngine
         public static void LogException(Exception e) => Engine.Print("Error: " + e.GetType().Name + ": " + e.Message + " " + FirstFrame(e));
         static string FirstFrame(Exception e) => e.StackTrace?.Split('\n').FirstOrDefault()?.Trim() ?? "";
         public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0) { }
         public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
