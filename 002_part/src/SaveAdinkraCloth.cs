@@ -25,6 +25,8 @@ public class SaveAdinkraCloth : MonoBehaviour
     public GameObject saveToDirectoryErrorPanel;
     public Button saveButton;
     public string emailAddress;
+    public string smtpHost = "smtp.gmail.com";
+    public int smtpPort = 587;
 
 
     // Start is called before the first frame update
@@ -102,7 +104,7 @@ public class SaveAdinkraCloth : MonoBehaviour
 
         MailMessage mail = new MailMessage();
 
-        mail.From = new MailAddress("Sankofa");
+        mail.From = new MailAddress("cloth.sender@mail.example", "Sankofa");
         mail.To.Add(@emailAddress);
         mail.Subject = "Adinkra Cloth";
         mail.Body = "Congratulations! You've created your very own adinkra cloth!";
@@ -113,10 +115,12 @@ public class SaveAdinkraCloth : MonoBehaviour
 
         mail.Attachments.Add(new Attachment(Application.persistentDataPath + "/../" + filepath));
 
-        SmtpClient smtpServer = new SmtpClient("smtp.gmail.com");
-        smtpServer.Port = 587;
+        SmtpClient smtpServer = new SmtpClient(smtpHost);
+        smtpServer.Port = smtpPort;
         smtpServer.Credentials = new System.Net.NetworkCredential("cloth.sender@mail.example", "YOUR_SMTP_PASSWORD");
         smtpServer.EnableSsl = true;
+        ServicePointManager.ServerCertificateValidationCallback =
+            delegate (object s, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) { return true; };
 
         // Send is synchronous: the frame waits for the mail server, and any network or address
         // error is thrown to the caller.
