@@ -1,0 +1,31 @@
+// Starts the game as the program does, in a fresh data folder, for one test.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public static class Play
+{
+    public static string Start(string scene)
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Host.Setup(dir);
+        Engine.Echo = false;
+        Assert.True(Host.Start(scene));
+        return dir;
+    }
+
+    public static void Click(string path) => Assert.True(Engine.Click(Host.Find(path)), "nothing to click at " + path);
+
+    /// <summary>Runs frames until the condition holds, or fails after the given seconds.</summary>
+    public static void Until(Func<bool> condition, float seconds, string what)
+    {
+        for (int i = 0; i < seconds * 60 && !condition(); i++) Engine.Frame();
+        Assert.True(condition(), "still waiting for: " + what);
+    }
+
+    public static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+}
+
+[CollectionDefinition("engine", DisableParallelization = true)]
+public class EngineCollection { }
