@@ -116,6 +116,7 @@ public static class Host
             " at " + g.transform.position);
         foreach (Component c in g.GetComponents<Component>())
         {
+            if (c is Transform) continue;
             string state = c is Behaviour b ? (b.enabled ? "" : " (disabled)") : "";
             Console.WriteLine("  " + c.GetType().Name + state);
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
