@@ -22,6 +22,7 @@ public class YamSpawner : MonoBehaviour
     public void AddYam(YamSplatter yam)
     {
         yams.Add(yam);
+        yam.transform.parent = transform; // kept here, out of the plant that is destroyed
     }
 
     // A yam landed in Ananse's basket
