@@ -1,6 +1,6 @@
 // The Village scene (build index 2). The player starts at the middle of the village looking west
 // (-x): the yam field lies ahead to the right, Ananse with his basket ahead to the left, the bridge
-// and a moving target beyond him, the spider guide to the right, an elder ahead, and the way to the
+// and a moving target beyond him, the spider guide to the left, an elder ahead, and the way to the
 // market (a loading zone) behind.
 using UnityEngine;
 using UnityEngine.AI;
@@ -37,7 +37,7 @@ public static class VillageScene
         // villager's name from its parent
         Talker("Elder", new Vector3(-9, 0, -1.8f), "Akwaaba, child. The yams are ready in the field.",
             "But watch out for Ananse the spider. He is a trickster!", "Go well.");
-        Talker("Yam Farmer", new Vector3(-3, 0, 12), "These yams took a whole season to grow.", "Harvest them with care.");
+        Talker("Yam Farmer", new Vector3(-11, 0, 10), "These yams took a whole season to grow.", "Harvest them with care.");
 
         // A target that slides back and forth, waiting at each end as long as a thrown yam takes
         GameObject mover = Obj("Moving Target", null, -10, 1, -12);
@@ -119,7 +119,7 @@ public static class VillageScene
         Add<AnansiBehaviour>(ananse, b =>
         {
             b.waypoints = points;
-            b.waitTimes = new float[] { 3, 4, 3 };
+            b.waitTimes = new float[] { 2, 4, 2 };
             b.dialogue = new[] { "Too slow! Try again!", "Ha! Throw me a yam if you can!", "Over here, child!" };
             b.loop = true;
         });
@@ -128,19 +128,22 @@ public static class VillageScene
     // The spider guide: idle at its spawn point until spoken to, then along its waypoints
     static void Spider(Rig rig)
     {
-        GameObject spawn = Obj("AISpiderSpawnPoint", null, -0.8f, 0, 4);
+        GameObject spawn = Obj("AISpiderSpawnPoint", null, 0.8f, 0, -4);
         var spawner = spawn.AddComponent<AISpiderSpawner>();
         Obj("Spawn Marker", spawn.transform);
 
         GameObject container = Obj("Spider Waypoints");
-        Vector3[] at = { new Vector3(-0.8f, 0, 4), new Vector3(-0.8f, 0, 10), new Vector3(-4, 0, 14),
-            new Vector3(-9, 0, 14), new Vector3(-12, 0, 10), new Vector3(-9, 0, 8) };
+        Vector3[] at = { new Vector3(0.8f, 0, -4), new Vector3(4, 0, -2), new Vector3(5, 0, 4),
+            new Vector3(2, 0, 9), new Vector3(-3, 0, 10), new Vector3(-6, 0, 9) };
         var waypoints = new Waypoint[at.Length];
         for (int i = at.Length - 1; i >= 0; i--)
         {
             waypoints[i] = Add<Waypoint>(Obj("Spider Waypoint " + (i + 1), container.transform, at[i]), w => w.WaitingTime = 0.5f);
             if (i < at.Length - 1) waypoints[i].NextWaypoint = waypoints[i + 1].gameObject;
         }
+        // The spider stops for good while waiting at a point whose next one is the last: it walks
+        // through the point before the last without waiting, so that it reaches the last
+        waypoints[at.Length - 2].WaitingTime = 0;
         waypoints[at.Length - 1].IsLastWaypoint = true;
         waypoints[at.Length - 1].WaitingTime = 1;
         waypoints[at.Length - 1].WorldTextBoxText = "AI_SPIDER_TEXT3";

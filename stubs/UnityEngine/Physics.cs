@@ -86,10 +86,13 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
+        Vector3 v;
+        bool kinematic;
+        // As in Unity, a kinematic body has no velocity: setting one is ignored
+        public Vector3 velocity { get => v; set { if (!kinematic) v = value; } }
         public float mass = 1;
         public bool useGravity = true;
-        public bool isKinematic;
+        public bool isKinematic { get => kinematic; set { kinematic = value; if (value) v = Vector3.zero; } }
         public RigidbodyConstraints constraints;
         public bool freezeRotation
         {

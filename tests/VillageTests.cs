@@ -1,0 +1,260 @@
+// The Village, part 1: what the player does there, through the scene as the program builds it.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("engine")]
+public class VillageTests
+{
+    static GameObject Player => GameObject.FindWithTag("Player");
+    static Targeter Targeter => Player.GetComponent<Targeter>();
+    static ThrowObject Thrower => Player.GetComponent<ThrowObject>();
+    static GameObject DialoguePanel => Host.Find("Canvas/DialoguePanel");
+    static string Speaker => Host.Find("Canvas/DialoguePanel/Name").GetComponent<Text>().text;
+    static string Said => Host.Find("Canvas/DialoguePanel/Text").GetComponent<Text>().text;
+    static bool Heard(string line) => Engine.Log.Any(l => l.StartsWith("[audio] ") && l.Contains(line));
+
+    /// <summary>The Village with no cutscene playing, as in the editor with the cutscenes switched off.</summary>
+    static void StartVillage()
+    {
+        Play.Start("Village");
+        foreach (SankofaCutscene c in Object.FindObjectsOfType<SankofaCutscene>()) c.enabled = false;
+        Engine.Frame();
+    }
+
+    static void Walk(string key, float seconds)
+    {
+        Input.Hold(key);
+        Engine.Run(seconds);
+        Input.Release(key);
+    }
+
+    static void TabTo(string name)
+    {
+        for (int i = 0; i < 8 && (!Targeter.currentTarget || Targeter.currentTarget.name != name); i++) Host.Press("Target");
+        Assert.Equal(name, Targeter.currentTarget.name);
+    }
+
+    [Fact]
+    public void Walks_runs_and_jumps_with_the_camera_following()
+    {
+        StartVillage();
+        Transform player = Player.transform, cam = Camera.main.transform;
+        Vector3 ahead = cam.forward;
+
+        Walk("W", 1);
+        Vector3 walked = player.position;
+        Assert.InRange(Vector3.Dot(walked, new Vector3(ahead.x, 0, ahead.z).normalized), 6, 7.5f);
+        Assert.Equal(6, Vector3.Distance(cam.position, walked + Vector3.up * 1.5f), 2);
+        Assert.True(Heard(": footstep_"));
+
+        Engine.Run(1);
+        walked = player.position;
+        Input.Hold("LeftShift");
+        Walk("S", 1);
+        Input.Release("LeftShift");
+        Assert.InRange(Vector3.Distance(walked, player.position), 11, 14);
+
+        Engine.Run(1);
+        Host.Press("Jump");
+        Engine.Run(0.5f);
+        Assert.True(Heard(": jump_"));
+        Assert.True(player.position.y > 2);
+        Play.Until(() => Heard(": land_"), 2, "the landing sound");
+        Assert.Equal(0, player.position.y, 1);
+    }
+
+    [Fact]
+    public void Target_locks_on_the_nearest_then_cycles_and_a_long_hold_clears()
+    {
+        StartVillage();
+        Image reticle = Host.Find("Canvas/TargetReticle").GetComponent<Image>();
+        Assert.False(reticle.enabled);
+
+        Host.Press("Target");
+        Assert.Equal("Yam Plant 1", Targeter.currentTarget.name);
+        Assert.True(reticle.enabled);
+        Vector3 over = Camera.main.WorldToScreenPoint(Targeter.currentTarget.position);
+        Assert.Equal(over.x, reticle.transform.position.x, 0);
+        Assert.Equal(over.y, reticle.transform.position.y, 0);
+
+        Host.Press("Target");
+        Assert.Equal("Yam Plant 2", Targeter.currentTarget.name);
+
+        Input.Hold("Target");
+        Engine.Run(1.3f);
+        Input.Release("Target");
+        Engine.Frames(2);
+        Assert.Null(Targeter.currentTarget);
+        Assert.False(reticle.enabled);
+    }
+
+    [Fact]
+    public void The_mask_harvests_a_yam_plant_and_shows_dust_while_moving()
+    {
+        StartVillage();
+        GameObject spawner = Host.Find("YamSpawner");
+        Host.Press("Target");
+        Host.Press("E");
+        Play.Until(() => Host.Find("Yam Plant 1") == null, 6, "the plant to burst");
+        Assert.True(Heard("Yam Plant 1: yam_burst"));
+        Assert.Equal(3, spawner.transform.childCount);
+        foreach (Transform yam in spawner.transform)
+        {
+            Assert.Equal("Grabbable", yam.tag);
+            Assert.Equal(11, yam.gameObject.layer);
+        }
+
+        Renderer mask = Host.Find("AncestorHand/AnanseMask").GetComponent<SkinnedMeshRenderer>();
+        Host.Press("R");
+        Assert.False(mask.enabled);
+        Host.Press("R");
+        Assert.True(mask.enabled);
+
+        Transform dust = Host.Find("AncestorHand/AnanseMask/Magic Dust").transform;
+        Assert.All(dust.Cast<Transform>(), d => Assert.False(d.gameObject.activeSelf));
+        Input.Hold("A");
+        Engine.Frames(2);
+        Assert.All(dust.Cast<Transform>(), d => Assert.True(d.gameObject.activeSelf));
+        Input.Release("A");
+        Engine.Frames(2);
+        Assert.All(dust.Cast<Transform>(), d => Assert.False(d.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void The_mask_hooks_the_bridge_plank_into_the_gap()
+    {
+        StartVillage();
+        TabTo("Gap");
+        Host.Press("E");
+        Transform plank = Host.Find("Bridge/HookPlank").transform, hook = Host.Find("Bridge/Hook").transform;
+        Play.Until(() => Host.Find("Bridge/Gap").layer == 0, 10, "the plank to be hooked");
+        Assert.True(Vector3.Distance(plank.position, hook.position) < 0.2f);
+        Engine.Run(1);
+        Assert.True(Vector3.Distance(plank.position, hook.position) < 0.2f);
+    }
+
+    [Fact]
+    public void A_grabbed_yam_thrown_at_the_basket_counts_one_dunk()
+    {
+        StartVillage();
+        Host.Press("Target");
+        Host.Press("E");
+        Play.Until(() => Host.Find("YamSpawner/Yam") is GameObject y && y.transform.position.y < 0.5f, 8, "the yams to fall");
+        Walk("D", 0.7f);
+        Engine.Run(0.5f);
+        Assert.Equal("Yam", Targeter.targetLookingTowards.name);
+        Host.Press("E");
+        Play.Until(() => Thrower.heldObject, 5, "the yam to be grabbed");
+        Play.Until(() => Host.Find("AncestorHand").GetComponent<AncestorHand>().onBack, 5, "the yam on the back");
+
+        // Face Ananse and throw while he stands and calls out
+        Host.Press("W");
+        Play.Until(() => DialoguePanel.activeSelf && Speaker == "Ananse", 10, "Ananse to stop and talk");
+        TabTo("BasketTarget");
+        Host.Press("Fire2");
+        Assert.Null(Thrower.heldObject);
+        Play.Until(() => Singleton<Manager>.Instance.spawner.DunkCount > 0, 3, "the yam in the basket");
+        Engine.Run(1);
+        Assert.Equal(1, Singleton<Manager>.Instance.spawner.DunkCount);
+    }
+
+    [Fact]
+    public void Ananse_walks_his_pattern_waits_talks_and_loops()
+    {
+        StartVillage();
+        Transform ananse = Host.Find("Ananse").transform;
+        Vector3 first = Host.Find("Ananse Waypoints/Ananse Waypoint 1").transform.position;
+        Assert.True(DialoguePanel.activeSelf);
+        Assert.Equal("Ananse", Speaker);
+        Assert.Equal("Ha! Throw me a yam if you can!", Said);
+        Engine.Run(2.2f);
+        Assert.False(DialoguePanel.activeSelf);
+        Assert.True(Vector3.Distance(ananse.position, first) < 0.5f);
+
+        Play.Until(() => DialoguePanel.activeSelf, 10, "Ananse at his second point");
+        Assert.Equal("Over here, child!", Said);
+        Assert.True(Vector3.Distance(ananse.position, Host.Find("Ananse Waypoint 2").transform.position) < 0.5f);
+        Play.Until(() => DialoguePanel.activeSelf && Said == "Too slow! Try again!", 10, "Ananse at his last point");
+        Play.Until(() => Vector3.Distance(ananse.position, first) < 0.5f, 10, "Ananse back at his first point");
+    }
+
+    [Fact]
+    public void The_spider_waits_to_be_spoken_to_then_leads_along_its_waypoints()
+    {
+        StartVillage();
+        Transform spider = Host.Find("AI_Spider").transform;
+        Text box = Host.Find("AI_Spider/WorldTextBox/Text").GetComponent<Text>();
+        Vector3 start = spider.position;
+        Engine.Run(1);
+        Assert.Equal(start, spider.position);
+
+        Walk("A", 0.4f);
+        Host.Press("Interact");
+        Play.Until(() => box.enabled && box.text == TextDefinitions.UI_TEXT["AI_SPIDER_TEXT1"], 10, "the first text");
+        Play.Until(() => box.enabled && box.text == TextDefinitions.UI_TEXT["AI_SPIDER_TEXT2"], 10, "the second text");
+        Vector3 last = Host.Find("Spider Waypoints/Spider Waypoint 6").transform.position;
+        Play.Until(() => Vector3.Distance(spider.position, last) < 0.5f, 10, "the last waypoint");
+        Assert.Equal(TextDefinitions.UI_TEXT["AI_SPIDER_TEXT3"], box.text);
+        Engine.Run(2);
+        Assert.True(Vector3.Distance(spider.position, last) < 0.5f);
+    }
+
+    [Fact]
+    public void A_villager_talks_page_by_page_and_stops_when_the_player_walks_away()
+    {
+        StartVillage();
+        Play.Until(() => !DialoguePanel.activeSelf, 3, "Ananse's first call to end");
+        Walk("W", 0.8f);
+        Engine.Run(0.5f);
+        Host.Press("Fire");
+        Assert.True(DialoguePanel.activeSelf);
+        Assert.Equal("Elder", Speaker);
+        Assert.Equal("Akwaaba, child. The yams are ready in the field.", Said);
+        Host.Press("Fire");
+        Host.Press("Fire");
+        Assert.Equal("Go well.", Said);
+        Host.Press("Fire");
+        Assert.False(DialoguePanel.activeSelf);
+
+        Engine.Run(2.1f); // the wait before the same villager talks again
+        Host.Press("Fire");
+        Assert.True(DialoguePanel.activeSelf);
+        Walk("S", 0.5f);
+        Assert.False(DialoguePanel.activeSelf);
+    }
+
+    [Fact]
+    public void A_mover_waits_at_each_end_and_the_loading_zone_loads_the_market()
+    {
+        StartVillage();
+        Transform mover = Host.Find("Moving Target").transform;
+        float start = mover.position.x;
+        Engine.Run(3.2f);
+        Assert.Equal(start + 6, mover.position.x, 0);
+        float wait = Thrower.SecondsFromPosition(mover.position) + 0.5f;
+        Engine.Run(wait - 0.3f);
+        Assert.Equal(start + 6, mover.position.x, 0);
+        Engine.Run(1);
+        Assert.True(mover.position.x < start + 5);
+
+        Walk("S", 3);
+        Play.Until(() => Play.Scene == "Marketplace", 2, "the Marketplace");
+    }
+
+    [Fact]
+    public void The_name_from_the_character_select_is_the_players_in_the_dialogue_panel()
+    {
+        Host.Setup(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N")));
+        Engine.Echo = false;
+        PlayerPrefs.SetString("name", "Adwoa"); // as the birthday screen stores it
+        Host.Start("Village");
+        foreach (SankofaCutscene c in Object.FindObjectsOfType<SankofaCutscene>()) c.enabled = false;
+        Engine.Frame();
+        Assert.Equal("Adwoa", Player.name);
+        // as a cutscene makes the player speak
+        Singleton<Manager>.Instance.dialogueManager.StartTalking(Player.transform, "Yes, mother.", false);
+        Assert.Equal("Adwoa", Speaker);
+    }
+}
