@@ -1,6 +1,5 @@
 // The rig's menus and panels: pause menu, inventory, facts panel and control hints, which the
 // Village and the Marketplace both show.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -20,11 +19,10 @@ public static class RigMenus
     public static void Build(Rig rig)
     {
         Transform c = rig.canvas.transform;
-        GameObject minimap = MinimapMenu(rig);
+        GameObject minimap = rig.minimapMenu;
 
         // The area name on the minimap, which the LocationBox triggers write
-        GameObject map = minimap.GetComponent<MinimapMenu>().Minimap ?? minimap;
-        Add<MinimapLocationManager>(minimap, m => m.MinimapLocationText = Text("Location Text", map.transform, "Village", map.transform.position.x, map.transform.position.y - 170));
+        Add<MinimapLocationManager>(minimap, m => m.MinimapLocationText = Text("Location Text", rig.minimap.transform, "Village", 1720, 710));
 
         // Control hints; the cutscenes show and hide the move, interact and target ones through the Manager
         GameObject hints = Ui("Controls", c, 960, 540, 10, 10);
@@ -47,7 +45,7 @@ public static class RigMenus
         // Pause menu: the object keeps no graphic of its own, so that hiding its graphics leaves it running
         GameObject pauseObj = Ui("PauseMenu", c, 960, 540, 10, 10);
         PauseMenu pause = Add<PauseMenu>(pauseObj, p => { p.Minimap = minimap; p.otherUIElements = new[] { hints }; });
-        SetField(pause, "menuSceneName", "Menu");
+        PlayerRig.Inspector(pause, "menuSceneName", "Menu");
         Transform pp = Panel("Pause Panel", pauseObj.transform).transform;
         Text("Title", pp, "Paused", 960, 780);
         Button resume = Button("Resume", pp, pause.ToggleActive, 960, 640, "Resume");
@@ -61,7 +59,7 @@ public static class RigMenus
         SelectSlider select = rig.canvas.GetComponent<SelectSlider>() ?? Add<SelectSlider>(rig.canvas);
         GameObject invObj = Ui("Inventory Panel", c, 960, 540, 10, 10);
         InventoryMenu inv = Add<InventoryMenu>(invObj, m => { m.Minimap = minimap; m.MainCanvas = rig.canvas.GetComponent<Canvas>(); });
-        SetField(inv, "menuSceneName", "Menu");
+        PlayerRig.Inspector(inv, "menuSceneName", "Menu");
         Transform ip = invObj.transform;
         Panel("Background", ip, true, 960, 540, 1400, 800);
         Text("Title", ip, "Inventory", 960, 900);
@@ -93,9 +91,11 @@ public static class RigMenus
         // Facts panel: the cutscenes and the hornets fill it in; J shows it again
         GameObject infoObj = Ui("InformationMenu", c, 960, 540, 10, 10);
         InformationPanelMenu infoMenu = Add<InformationPanelMenu>(infoObj, m => m.Minimap = minimap);
-        SetField(infoMenu, "menuSceneName", "Menu");
+        PlayerRig.Inspector(infoMenu, "menuSceneName", "Menu");
         InformationPanelManager info = Add<InformationPanelManager>(infoObj);
         Transform fp = (info.InformationPanel = Panel("Information Panel", infoObj.transform, true, 960, 540, 1200, 800)).transform;
+        // The real facts panel for the minimap menu's check, in place of the rig's stand-in
+        rig.informationPanel = minimap.GetComponent<MinimapMenu>().InformationPanel = info.InformationPanel;
         info.MainCanvas = rig.canvas.GetComponent<Canvas>();
         info.InformationTitle = Text("Title", fp, "", 960, 880).gameObject;
         info.InformationText = Text("Text", fp, "", 1150, 540).gameObject;
@@ -121,15 +121,4 @@ public static class RigMenus
         controller = Text("Controller", hint.transform, pad, 300, y, false).gameObject;
         return hint;
     }
-
-    static GameObject MinimapMenu(Rig rig)
-    {
-        foreach (Transform t in rig.canvas.GetComponentsInChildren<Transform>(true))
-            if (t.name == "MinimapMenu") return t.gameObject;
-        return null;
-    }
-
-    // An inspector value that the script keeps private ([SerializeField]).
-    internal static void SetField(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 }

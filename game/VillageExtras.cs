@@ -12,8 +12,8 @@ public static class VillageExtras
 
         // Villagers walking their rounds; the menus stop them while shown
         Transform villagers = Obj("Villagers").transform;
-        Villager(villagers, "Kwabena", new Vector3(-20, 0, 10), new Vector3(-20, 0, 25), "Akwaaba! Welcome, child.", "The yams are nearly ready to harvest.");
-        Villager(villagers, "Efua", new Vector3(15, 0, -10), new Vector3(25, 0, -10), "Have you seen Ananse? He is up to something again.");
+        Villager(villagers, "Kwabena", new Vector3(-4, 0, 14), new Vector3(6, 0, 14), "Akwaaba! Welcome, child.", "The yams are nearly ready to harvest.");
+        Villager(villagers, "Efua", new Vector3(4, 0, -12), new Vector3(10, 0, -12), "Have you seen Ananse? He is up to something again.");
 
         // Adinkra symbols to collect; the first one explains the inventory
         Transform inv = c.Find("Inventory Panel");
@@ -24,9 +24,9 @@ public static class VillageExtras
         Text("Title", fp, "You found an adinkra symbol!", 960, 700);
         Text("Text", fp, "Adinkra symbols hold the wisdom of the Akan people. Collect them all and find them in your inventory.", 960, 560);
         Button ok = Button("OK", fp, firstMenu.ToggleActive, 960, 380, "OK");
-        Pickup(rig, "Sankofa", new Vector3(8, 1, 8), inv, tutorial, first, ok);
-        Pickup(rig, "Gye Nyame", new Vector3(-15, 1, 30), inv, tutorial, first, ok);
-        Pickup(rig, "Nkyinkyim", new Vector3(30, 1, -25), inv, tutorial, first, ok);
+        Pickup(rig, "Sankofa", new Vector3(3, 1, 6), inv, tutorial, first, ok);
+        Pickup(rig, "Gye Nyame", new Vector3(8, 1, -8), inv, tutorial, first, ok);
+        Pickup(rig, "Nkyinkyim", new Vector3(-20, 1, -14), inv, tutorial, first, ok);
 
         // The minimap: a camera above the player, icons above the things it shows, and the names of the areas
         GameObject mapCam = Obj("Minimap Camera", null, 0, 100, 0);
@@ -38,25 +38,26 @@ public static class VillageExtras
         IconSpawner(rig.player.transform, playerIcon);
         foreach (Transform v in villagers) IconSpawner(v, placeIcon);
         Transform places = Obj("Locations").transform;
-        Place(rig, places, "Village Centre", new Vector3(0, 0, 0), new Vector3(40, 10, 40), placeIcon);
-        Place(rig, places, "Yam Farm", new Vector3(0, 0, 50), new Vector3(40, 10, 30), placeIcon);
-        Place(rig, places, "Forest Path", new Vector3(0, 0, -50), new Vector3(40, 10, 40), placeIcon);
+        Place(rig, places, "Village Centre", new Vector3(2, 0, 0), new Vector3(16, 10, 30), placeIcon);
+        Place(rig, places, "Yam Field", new Vector3(-9, 0, 7), new Vector3(6, 10, 8), placeIcon);
+        Place(rig, places, "Ananse's Path", new Vector3(-15, 0, -7), new Vector3(18, 10, 10), placeIcon);
+        Place(rig, places, "Forest", new Vector3(-40, 0, 0), new Vector3(30, 10, 60), placeIcon);
 
         // Ambient sound zones and the grab sounds
-        Zone<AudioZone>("AudioZone", new Vector3(0, 0, 0), new Vector3(40, 10, 40), "village_ambience");
-        Zone<AudioZone_BK>("AudioZone_BK", new Vector3(0, 0, -50), new Vector3(40, 10, 40), "forest_ambience");
-        Zone<AudioZone_dadetrial>("AudioZone_dadetrial", new Vector3(0, 0, 50), new Vector3(40, 10, 30), "farm_music");
-        GameObject drum = Obj("Village Drum", null, 5, 0.5f, -5);
+        Zone<AudioZone>("AudioZone", new Vector3(2, 0, 0), new Vector3(16, 10, 30), "village_ambience");
+        Zone<AudioZone_BK>("AudioZone_BK", new Vector3(-40, 0, 0), new Vector3(30, 10, 60), "forest_ambience");
+        Zone<AudioZone_dadetrial>("AudioZone_dadetrial", new Vector3(-9, 0, 7), new Vector3(6, 10, 8), "farm_music");
+        GameObject drum = Obj("Village Drum", null, 6, 0.5f, -6);
         Box(drum, Vector3.one);
         Audio(drum);
         Add<AU_GrabThrowAudio>(drum, a => a.GrabClip = Clip("drum_hit", 1.5f));
         GameObject grab = Obj("AU_PlayOneShot", rig.player.transform);
         Add<AU_PlayOneShot>(grab, a => a.au_clip = Clip("grab_whoosh", 0.5f));
 
-        // Hornets along the chase, and the hive above Ananse's path
-        Bees("BeeTrigger 1", new Vector3(-10, 0, -70));
-        Bees("BeeTrigger 2", new Vector3(10, 0, -90));
-        GameObject hive = Obj("Hive", null, 0, 8, -110);
+        // Hornets along the chase through the forest, and the hive above where it ends
+        Bees("BeeTrigger 1", new Vector3(-30, 0, -5));
+        Bees("BeeTrigger 2", new Vector3(-40, 0, 5));
+        GameObject hive = Obj("Hive", null, -48, 6, 0);
         hive.tag = "Grabbable";
         hive.layer = 11;
         Add<Rigidbody>(hive, r => r.isKinematic = true);
@@ -65,21 +66,27 @@ public static class VillageExtras
         hive.AddComponent<ParticleSystem>();
         Audio(hive, "hive_burst", 2);
         hive.AddComponent<ExplodeHive>();
-        GameObject hiveBees = Obj("Hive Bees", null, new Vector3(0, 0, -110), false);
+        GameObject hiveBees = Obj("Hive Bees", null, new Vector3(-48, 0, 0), false);
         Box(hiveBees, new Vector3(6, 4, 6), true);
         Add<BeeSwarm>(hiveBees);
         Add<BeeTrigger>(hive, t => t.bees = hiveBees.GetComponent<BeeSwarm>());
+        // The basket's bottom: solid, so that the hive lands on it (the basket itself is a trigger for the yams)
+        Transform basket = GameObject.Find("Ananse/AnansiBasket").transform;
+        Box(Obj("AnansiBasket Bottom", basket, basket.position - new Vector3(0, 0.45f, 0)), new Vector3(1.2f, 0.1f, 1.2f));
     }
 
+    // A walking villager: the Dialogue sits on the collider child and takes the villager's name from its parent
     static void Villager(Transform parent, string name, Vector3 from, Vector3 to, params string[] lines)
     {
         GameObject v = Obj(name, parent, from);
-        v.layer = 10;
-        Box(v, new Vector3(1, 2, 1), center: new Vector3(0, 1, 0));
+        Obj("Model", v.transform).AddComponent<Animator>();
         v.AddComponent<NavMeshAgent>().speed = 1.5f;
+        GameObject talk = Obj("Talk", v.transform, from + new Vector3(0, 0.9f, 0));
+        talk.layer = 10;
+        Box(talk, new Vector3(0.8f, 1.8f, 0.8f));
         var dialogue = new ListWrapper();
         dialogue.myList.AddRange(lines);
-        Add<Dialogue>(v, d => { d.myName = name; d.dialogs.Add(dialogue); });
+        Add<Dialogue>(talk, d => d.dialogs.Add(dialogue));
         Add<Villager>(v, w => w.waypoints = new[] { Obj(name + " Waypoint 1", parent, from).transform, Obj(name + " Waypoint 2", parent, to).transform });
     }
 

@@ -9,13 +9,14 @@ public class VillageMenusTests
 {
     static string Text(string path) => Host.Find(path).GetComponent<Text>().text;
     static bool Shown(string path) => Host.Find(path) is GameObject g && g.activeInHierarchy;
+    static Transform Player => GameObject.FindWithTag("Player").transform;
 
     [Fact]
     public void PauseStopsTheWorldAndExitGoesToTheMenu()
     {
         Play.Start("Village");
         Engine.Run(0.5f);
-        Transform villager = Host.Find("Villagers/Kwabena").transform, player = Host.Find("Player").transform;
+        Transform villager = Host.Find("Villagers/Kwabena").transform, player = Player;
         Host.Press("Pause");
         Assert.True(Shown("Canvas/PauseMenu/Pause Panel/Resume"));
         Assert.True(Time.timeScale < 0.001f);
@@ -42,7 +43,7 @@ public class VillageMenusTests
     {
         string data = Play.Start("Village");
         Engine.Run(0.5f);
-        Host.Command("move Sankofa " + Pos("Player", 0, 1, 0));
+        Host.Find("Sankofa").transform.position = Player.position + Vector3.up;
         Input.Hold("W");
         Play.Until(() => Host.Find("Sankofa") == null, 2, "the symbol to be collected");
         Input.Release("W");
@@ -98,12 +99,12 @@ public class VillageMenusTests
     {
         Play.Start("Village");
         Engine.Run(0.5f);
-        Host.Command("move Player 3 0 52");
+        Player.position = new Vector3(-9, 0, 7);
         Engine.Run(0.5f);
         Vector3 cam = Host.Find("Minimap Camera").transform.position;
-        Assert.Equal((3f, 100f, 52f), (cam.x, cam.y, cam.z));
-        Assert.Equal(50, Host.Find("Player/Minimap Icon Spawner/Player Icon(Clone)").transform.position.y, 3);
-        Assert.Equal("Yam Farm", Host.Find("MinimapMenu").GetComponent<MinimapLocationManager>().MinimapLocationText.text);
+        Assert.Equal((-9f, 100f, 7f), (cam.x, cam.y, cam.z));
+        Assert.Equal(50, Player.Find("Minimap Icon Spawner/Player Icon(Clone)").transform.position.y, 3);
+        Assert.Equal("Yam Field", Host.Find("MinimapMenu").GetComponent<MinimapLocationManager>().MinimapLocationText.text);
         Host.Press("Pause");
         Assert.False(Host.Find("MinimapMenu").GetComponent<MinimapMenu>().Minimap.activeSelf);
     }
@@ -113,10 +114,10 @@ public class VillageMenusTests
     {
         Play.Start("Village");
         Engine.Run(0.5f);
-        Host.Command("move Player 0 0 -50");
+        Player.position = new Vector3(-40, 0, 0);
         Engine.Run(0.2f);
         Assert.Contains("[audio] AudioZone_BK: forest_ambience (loop)", Engine.Log);
-        Host.Command("move Player 0 0 0");
+        Player.position = new Vector3(0, 0, 0);
         Engine.Run(0.2f);
         Assert.Contains("[audio] AudioZone_BK: stop forest_ambience", Engine.Log);
         Play.Click("Village Drum");
@@ -152,24 +153,25 @@ public class VillageMenusTests
         Engine.Run(0.5f);
         BeeTrigger bees = Host.Find("BeeTrigger 1").GetComponent<BeeTrigger>();
         bees.Trigger(); // as the chase cutscene's TRIGGER_BEES does
-        Input.Hold("W");
-        Engine.Frame();
-        Host.Command("move Player " + Pos("BeeTrigger 1/Bees", 2, 0, 0));
-        Engine.Frames(3);
-        Input.Release("W");
+        WalkInto("BeeTrigger 1/Bees");
         Assert.Equal("HORNETS", Text("Information Panel/Title"));
         Assert.Equal("1/1", Text("Information Panel/Page"));
         Host.Press("Escape");
+        // The facts froze the player and took the push: coming in again, the push is felt and the facts stay away
+        Player.position = At("BeeTrigger 1/Bees", 8, 0, 0);
+        Engine.Frames(3);
+        WalkInto("BeeTrigger 1/Bees");
+        Assert.False(Shown("Information Panel"));
         Engine.Run(0.5f);
-        Vector3 away = Host.Find("Player").transform.position - Host.Find("BeeTrigger 1/Bees").transform.position;
-        Assert.True(Mathf.Abs(away.x) > 3, "pushed out of the swarm");
+        Vector3 away = Player.position - Host.Find("BeeTrigger 1/Bees").transform.position;
+        Assert.True(away.x > 2.5f, "pushed back from where the player came in");
         Assert.True(bees.bees.playerEjected);
         Engine.Run(10);
         Assert.False(Shown("BeeTrigger 1/Bees"));
 
         GameObject hive = Host.Find("Hive");
         hive.GetComponent<Rigidbody>().isKinematic = false; // thrown, as ThrowObject lets it go
-        Host.Command("move Hive " + Pos("AnansiBasket", 0, 2, 0));
+        Host.Find("Hive").transform.position = At("AnansiBasket", 0, 0.5f, 0);
         Engine.Run(1);
         Assert.Contains("[audio] Hive: hive_burst", Engine.Log);
         Assert.False(hive.GetComponent<MeshRenderer>().enabled);
@@ -180,9 +182,14 @@ public class VillageMenusTests
         Assert.False(hive.activeSelf);
     }
 
-    static string Pos(string path, float dx, float dy, float dz)
+    static void WalkInto(string path)
     {
-        Vector3 p = Host.Find(path).transform.position + new Vector3(dx, dy, dz);
-        return string.Join(" ", new[] { p.x, p.y, p.z }.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+        Input.Hold("W");
+        Engine.Frame();
+        Player.position = At(path, 2, 0, 0);
+        Engine.Frames(3);
+        Input.Release("W");
     }
+
+    static Vector3 At(string path, float dx, float dy, float dz) => Host.Find(path).transform.position + new Vector3(dx, dy, dz);
 }
