@@ -2,6 +2,7 @@
 // commands a user types (the same calls the tests make).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -14,7 +15,7 @@ public static class Host
     public static void Setup(string dataPath)
     {
         Engine.Reset();
-        SingletonTraveler.created = false; // the game's statics start afresh with the player
+        ResetStatics();
         Directory.CreateDirectory(dataPath);
         Application.persistentDataPath = dataPath;
         LayerMask.Register(8, "Environment");
@@ -24,6 +25,22 @@ public static class Host
         Engine.SetScenes(("Menu", MenuScene.Build), ("CharacterSelect", CharacterSelectScene.Build),
             ("Village", VillageScene.Build), ("Marketplace", MarketplaceScene.Build), ("Menu", MenuScene.Build));
     }
+
+    // A new player process starts the game's static fields afresh (SingletonTraveler.created, the
+    // adinkra tutorial flags, ...): the first setup notes their starting values, later ones put them back.
+    static Dictionary<FieldInfo, object> initialStatics;
+    static void ResetStatics()
+    {
+        if (initialStatics == null)
+        {
+            initialStatics = typeof(Manager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Fresh(f.GetValue(null)));
+            return;
+        }
+        foreach (var pair in initialStatics) pair.Key.SetValue(null, Fresh(pair.Value));
+    }
+    static object Fresh(object v) => v is Array a ? a.Clone() : v is ICollection ? Activator.CreateInstance(v.GetType(), v) : v;
 
     /// <summary>Loads the first scene, or the named one; false when there is no such scene.</summary>
     public static bool Start(string scene)
