@@ -9,8 +9,6 @@ using static Build;
 
 public static class MarketplaceScene
 {
-    // The adinkra symbols of the cloth game, as the inventory names them.
-    public static readonly string[] Symbols = { "sankofa", "aya", "dono", "akoma", "gye nyame", "dwennimmen" };
     static readonly (string name, Color color)[] Colors =
     {
         ("Black", Color.black), ("White", Color.white), ("Red", Color.red), ("Gold", new Color(1, 0.84f, 0)), ("Green", Color.green),
@@ -42,7 +40,7 @@ public static class MarketplaceScene
         manager.AddComponent<CutscenePicker>();
         DadMarketCutscene dad = manager.AddComponent<DadMarketCutscene>();
         Serialized(dad, "navAnansi", father.GetComponent<NavMeshAgent>());
-        GameObject start = Obj("Market Start", null, 0, 1, 0);
+        GameObject start = Obj("Market Start", null, 0, 0, 0);
         Serialized(dad, "playerWaypoints", new[] { start.transform });
         MarketEndCutscene end = manager.AddComponent<MarketEndCutscene>();
         end.enabled = false;
@@ -78,15 +76,14 @@ public static class MarketplaceScene
     static DrumGame BuildDrumGame(Rig rig, GameObject minimap, GameObject inventory, GameObject drummer)
     {
         Transform c = rig.canvas.transform;
-        DisableDialogue dialogue = Obj("DisableDialogue").AddComponent<DisableDialogue>();
-        dialogue.dialoguePanel = Find(c, "DialoguePanel");
+        DisableDialogue dialogue = Find(c, "DialoguePanel").GetComponent<DisableDialogue>();
 
         DrumGameConfirmation offer = Confirmation<DrumGameConfirmation>("DrumGameConfirmation", c, "Would you like to play the drums?", out Button yes, out Button no);
         offer.drummer = drummer;
         offer.Minimap = minimap;
 
         // The drum game's object carries the dono symbol's name: its win adds that name to the inventory.
-        GameObject game = Panel("dono", c);
+        GameObject game = Panel("Dono", c);
         DrumGame drum = game.AddComponent<DrumGame>();
         DrumGameUISwitch ui = game.AddComponent<DrumGameUISwitch>();
         ui.Minimap = minimap;
@@ -110,6 +107,7 @@ public static class MarketplaceScene
         }
         drum.scoreText = Text("Score", g, "0/5", 960, 760);
         drum.inventory = inventory;
+        drum.adinkra_button = Find(c, "Dono button");
         drum.donoImage1 = Sprite("dono_novice");
         drum.donoImage2 = Sprite("dono_adequate");
         drum.donoImage3 = Sprite("dono_master");
@@ -210,21 +208,22 @@ public static class MarketplaceScene
         GameObject symbols = Panel("Adinkra Panel", g, true, 300, 540, 300, 700);
         GameObject symbolPanel = Ui("Panel", symbols.transform, 300, 540, 300, 700);
         var drags = new List<AdinkraDrag>();
-        for (int i = 0; i < Symbols.Length; i++)
+        for (int i = 0; i < RigMenus.Symbols.Length; i++)
         {
-            Button b = Button(Symbols[i], symbolPanel.transform, null, 300, 800 - i * 90);
-            b.GetComponent<Image>().sprite = Sprite(Symbols[i]);
+            string symbol = RigMenus.Symbols[i].name;
+            Button b = Button(symbol, symbolPanel.transform, null, 300, 800 - i * 90);
+            b.GetComponent<Image>().sprite = Sprite(symbol);
             b.enabled = false;
             Image("Lock", b.transform, "lock", 300, 800 - i * 90, w: 40, h: 40);
             AdinkraDrag drag = b.gameObject.AddComponent<AdinkraDrag>();
-            drag.adinkra = Sprite(Symbols[i]);
-            drag.name = Symbols[i];
+            drag.adinkra = Sprite(symbol);
+            drag.name = symbol;
             drag.notSelected = notSelected.transform;
             drag.controlPanel = panel;
             drag.currentCloth = cloths[0];
             b.onClick.AddListener(drag.createAdinkra);
             drags.Add(drag);
-            if (Symbols[i] == drum.name) drum.adinkra_button2 = b.gameObject;
+            if (symbol == drum.name) drum.adinkra_button2 = b.gameObject;
         }
         GameObject clothButtons = Panel("Cloth Panel", g, true, 960, 120, 700, 100);
         for (int i = 0; i < 5; i++)
