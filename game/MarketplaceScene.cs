@@ -21,6 +21,8 @@ public static class MarketplaceScene
         Transform c = rig.canvas.transform;
         GameObject minimap = Find(c, "MinimapMenu") ?? GameObject.Find("MinimapMenu");
         GameObject inventory = GameObject.Find("Inventory");
+        GameObject location = Find(c, "Location Text");
+        if (location != null) location.GetComponent<Text>().text = "Marketplace";
 
         GameObject ground = Obj("Terrain", null, 0, -0.5f, 0);
         Box(ground, new Vector3(120, 1, 120));
@@ -102,6 +104,7 @@ public static class MarketplaceScene
             h.enabled = false;
             hints.Add(Text("Drum " + (i + 1) + " Key", g, keys[i], x, 420));
             hints.Add(Text("Drum " + (i + 1) + " Button", g, new[] { "X", "Y", "B", "A" }[i], x, 420));
+            hints[hints.Count - 1].enabled = false; // the keyboard's hint shows until a controller is plugged in
             typeof(DrumGame).GetField("drum" + (i + 1)).SetValue(drum, d);
             typeof(DrumGame).GetField("drum" + (i + 1) + "H").SetValue(drum, h.gameObject);
         }
@@ -211,7 +214,7 @@ public static class MarketplaceScene
         for (int i = 0; i < RigMenus.Symbols.Length; i++)
         {
             string symbol = RigMenus.Symbols[i].name;
-            Button b = Button(symbol, symbolPanel.transform, null, 300, 800 - i * 90);
+            Button b = Button(symbol, symbolPanel.transform, null, 300, 800 - i * 90, symbol);
             b.GetComponent<Image>().sprite = Sprite(symbol);
             b.enabled = false;
             Image("Lock", b.transform, "lock", 300, 800 - i * 90, w: 40, h: 40);
@@ -238,7 +241,8 @@ public static class MarketplaceScene
         ui.AdinkraSlider = Slider("AdinkraSlider", symbols.transform, 480, 540);
         ui.AdinkraSlider.gameObject.AddComponent<ControllerSlider>();
 
-        // Saving a picture of the cloth: the workspace is copied in front of the cloth camera.
+        // Saving a picture of the cloth: the workspace is copied in front of the cloth camera. The
+        // save panels sit in the control panel, so that they hide with the game.
         SaveAdinkraCloth save = game.AddComponent<SaveAdinkraCloth>();
         save.clothToCopy = workspace;
         save.copyDest = Obj("Cloth Copy", null, 0, -50, 0);
@@ -246,12 +250,12 @@ public static class MarketplaceScene
         save.clothCam = camObj.AddComponent<Camera>();
         save.clothCam.backgroundColor = new Color(0.85f, 0.65f, 0.2f);
         save.clothCam.targetTexture = new RenderTexture(512, 512, 24) { name = "Cloth Render Texture" };
-        save.saveToDirectoryPanel = Panel("Save Panel", g, false, 960, 540, 700, 300);
+        save.saveToDirectoryPanel = Panel("Save Panel", panel.transform, false, 960, 540, 700, 300);
         Text("Save Label", save.saveToDirectoryPanel.transform, "Folder to save your cloth in:", 960, 640);
         InputField folder = InputField("Folder", save.saveToDirectoryPanel.transform, 960, 580);
         save.saveButton = Button("Save", save.saveToDirectoryPanel.transform, () => save.saveClothToJPG(folder), 860, 460, "Save");
         Button("Close", save.saveToDirectoryPanel.transform, () => save.saveToDirectoryPanel.SetActive(false), 1060, 460, "Close");
-        save.saveToDirectoryErrorPanel = Panel("Save Error Panel", g, false, 960, 540, 700, 300);
+        save.saveToDirectoryErrorPanel = Panel("Save Error Panel", panel.transform, false, 960, 540, 700, 300);
         Text("Error", save.saveToDirectoryErrorPanel.transform, "That folder does not exist.", 960, 600);
         Button back = Button("Back", save.saveToDirectoryErrorPanel.transform, () => save.saveToDirectoryErrorPanel.SetActive(false), 960, 460, "Back");
         back.onClick.AddListener(() => save.saveToDirectoryPanel.SetActive(true));

@@ -167,8 +167,8 @@ public class MarketplaceTests
         Click("Adinkra Cloth Game/Adinkra Panel/Panel/Dwennimmen");
         Click("Adinkra Cloth Game/Control Panel/Save Cloth");
         string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-tests", "cloth-" + System.Guid.NewGuid().ToString("N"))).FullName;
-        Host.Command("type Adinkra Cloth Game/Save Panel/Folder " + folder);
-        Click("Adinkra Cloth Game/Save Panel/Save");
+        Host.Command("type Adinkra Cloth Game/Control Panel/Save Panel/Folder " + folder);
+        Click("Adinkra Cloth Game/Control Panel/Save Panel/Save");
         byte[] jpg = File.ReadAllBytes(Path.Combine(folder, "AdinkraCloth.jpg"));
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpg.Take(2));
         int sof = Enumerable.Range(2, jpg.Length - 10).First(i => jpg[i] == 0xFF && jpg[i + 1] == 0xC0);
@@ -183,11 +183,11 @@ public class MarketplaceTests
     {
         OpenClothGame();
         Click("Adinkra Cloth Game/Control Panel/Save Cloth");
-        Host.Command("type Adinkra Cloth Game/Save Panel/Folder " + Path.Combine(Path.GetTempPath(), "no-such-folder-here"));
-        Click("Adinkra Cloth Game/Save Panel/Save");
-        Assert.True(Active("Adinkra Cloth Game/Save Error Panel"));
-        Assert.False(Active("Adinkra Cloth Game/Save Panel"));
-        Assert.False(Host.Find("Adinkra Cloth Game/Save Panel/Save").GetComponent<Button>().interactable);
+        Host.Command("type Adinkra Cloth Game/Control Panel/Save Panel/Folder " + Path.Combine(Path.GetTempPath(), "no-such-folder-here"));
+        Click("Adinkra Cloth Game/Control Panel/Save Panel/Save");
+        Assert.True(Active("Adinkra Cloth Game/Control Panel/Save Error Panel"));
+        Assert.False(Active("Adinkra Cloth Game/Control Panel/Save Panel"));
+        Assert.False(Host.Find("Adinkra Cloth Game/Control Panel/Save Panel/Save").GetComponent<Button>().interactable);
     }
 
     [Fact]
