@@ -1,7 +1,6 @@
 // The Marketplace scene (build index 3): the father's cutscene, the drum game, the cloth game and
 // the market's end.
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -17,9 +16,9 @@ public static class MarketplaceScene
 
     public static void Build()
     {
-        Rig rig = PlayerRig.Build(new Vector3(0, 1, -6));
+        Rig rig = PlayerRig.Build(new Vector3(0, 0, -6));
         Transform c = rig.canvas.transform;
-        GameObject minimap = Find(c, "MinimapMenu") ?? GameObject.Find("MinimapMenu");
+        GameObject minimap = rig.minimapMenu;
         GameObject inventory = GameObject.Find("Inventory");
         GameObject location = Find(c, "Location Text");
         if (location != null) location.GetComponent<Text>().text = "Marketplace";
@@ -41,9 +40,9 @@ public static class MarketplaceScene
         GameObject manager = Obj("CutsceneManager");
         manager.AddComponent<CutscenePicker>();
         DadMarketCutscene dad = manager.AddComponent<DadMarketCutscene>();
-        Serialized(dad, "navAnansi", father.GetComponent<NavMeshAgent>());
+        PlayerRig.Inspector(dad, "navAnansi", father.GetComponent<NavMeshAgent>());
         GameObject start = Obj("Market Start", null, 0, 0, 0);
-        Serialized(dad, "playerWaypoints", new[] { start.transform });
+        PlayerRig.Inspector(dad, "playerWaypoints", new[] { start.transform });
         MarketEndCutscene end = manager.AddComponent<MarketEndCutscene>();
         end.enabled = false;
         end.endSceneCamera = Obj("End Scene Camera", null, new Vector3(0, 6, -20), false);
@@ -78,7 +77,7 @@ public static class MarketplaceScene
     static DrumGame BuildDrumGame(Rig rig, GameObject minimap, GameObject inventory, GameObject drummer)
     {
         Transform c = rig.canvas.transform;
-        DisableDialogue dialogue = Find(c, "DialoguePanel").GetComponent<DisableDialogue>();
+        DisableDialogue dialogue = rig.dialoguePanel.GetComponent<DisableDialogue>();
 
         DrumGameConfirmation offer = Confirmation<DrumGameConfirmation>("DrumGameConfirmation", c, "Would you like to play the drums?", out Button yes, out Button no);
         offer.drummer = drummer;
@@ -298,15 +297,5 @@ public static class MarketplaceScene
         foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
             if (t.name == name) return t.gameObject;
         return null;
-    }
-
-    // An inspector value of a [SerializeField] field that the script keeps private or protected.
-    static void Serialized(object o, string field, object value)
-    {
-        for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(o, value); return; }
-        }
     }
 }
