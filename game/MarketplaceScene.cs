@@ -167,8 +167,10 @@ public static class MarketplaceScene
         ui.MainCanvas = game.GetComponent<Canvas>();
         ui.MainCamera = rig.camera.GetComponent<Camera>();
         CameraLerp lerp = rig.camera.GetComponent<CameraLerp>() ?? rig.camera.AddComponent<CameraLerp>();
-        lerp.mainView = Obj("Main View", rig.player.transform, rig.camera.transform.position).transform;
-        lerp.mainView.rotation = rig.camera.transform.rotation;
+        // The main view: the camera's place behind the player, where it glides back after the game.
+        lerp.mainView = Obj("Main View", rig.player.transform).transform;
+        lerp.mainView.localPosition = new Vector3(0, 2.5f, -5.9f);
+        lerp.mainView.localRotation = Quaternion.Euler(10, 0, 0);
 
         // The workspace: the five cloths with their anchors, and the placed symbols.
         GameObject workspace = Image("Cloth Workspace", g, null, 960, 560, w: 400, h: 560).gameObject;

@@ -101,6 +101,8 @@ public class MarketplaceTests
         Assert.False(Active("Adinkra Cloth Game/Control Panel"));
         Assert.True(Active("Player"));
         Assert.Equal(1, Time.timeScale);
+        Engine.Run(1);
+        Assert.True(Vector3.Distance(Camera.main.transform.position, Host.Find("Player/Main View").transform.position) < 1);
     }
 
     static Transform OpenClothGame(params string[] inventory)
