@@ -33,8 +33,11 @@ public static class MarketplaceScene
         GameObject father = Person("Father", 0, 0, -2, "Father", "There you are, child. The market is full today.", "Come and find me by the door when you are ready to go home.");
         GameObject drummer = Person("Drummer", -8, 0, 6, "Drummer", "Welcome! Listen to my drums.", "Can you play back what I play?");
         GameObject clothmaker = Person("Clothmaker", 8, 0, 6, "Clothmaker", "These cloths carry the adinkra symbols.", "Would you like to design your own cloth?");
-        GameObject villagers = Obj("Villagers");
-        Person("Market Woman", 4, 0, 12, "Market Woman", "Fresh yams, fresh yams!", "My yams are the biggest in the market.").transform.SetParent(villagers.transform, true);
+        // A villager walking between the stalls; the menus stop her while shown.
+        Transform villagers = Obj("Villagers").transform;
+        GameObject woman = Person("Market Woman", 4, 0, 12, "Market Woman", "Fresh yams, fresh yams!", "My yams are the biggest in the market.");
+        woman.transform.SetParent(villagers, true);
+        Add<Villager>(woman, v => v.waypoints = new[] { Obj("Market Woman Waypoint 1", villagers, 4, 0, 12).transform, Obj("Market Woman Waypoint 2", villagers, 7, 0, 12).transform });
 
         // Cutscenes: the father's (enabled) and the market's end (enabled by the door panel).
         GameObject manager = Obj("CutsceneManager");
