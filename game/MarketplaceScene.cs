@@ -259,6 +259,11 @@ public static class MarketplaceScene
         InputField folder = InputField("Folder", save.saveToDirectoryPanel.transform, 960, 580);
         save.saveButton = Button("Save", save.saveToDirectoryPanel.transform, () => save.saveClothToJPG(folder), 860, 460, "Save");
         Button("Close", save.saveToDirectoryPanel.transform, () => save.saveToDirectoryPanel.SetActive(false), 1060, 460, "Close");
+        // E-mailing the picture: the mail server is the stand-in on this machine (stubs/MailServer).
+        save.smtpHost = "127.0.0.1";
+        save.smtpPort = 2525;
+        InputField email = InputField("Email", save.saveToDirectoryPanel.transform, 960, 520);
+        Button("Send", save.saveToDirectoryPanel.transform, () => save.sendEmail(email), 1220, 520, "Send");
         save.saveToDirectoryErrorPanel = Panel("Save Error Panel", panel.transform, false, 960, 540, 700, 300);
         Text("Error", save.saveToDirectoryErrorPanel.transform, "That folder does not exist.", 960, 600);
         Button back = Button("Back", save.saveToDirectoryErrorPanel.transform, () => save.saveToDirectoryErrorPanel.SetActive(false), 960, 460, "Back");

@@ -28,7 +28,7 @@ public class MarketplaceTests
     }
 
     // A user's click, then the frame that follows it (a hand clicks at most once a frame).
-    static void Click(string path) { Play.Click(path); Engine.Frame(); }
+    internal static void Click(string path) { Play.Click(path); Engine.Frame(); }
 
     static bool Active(string path) => Host.Find(path).activeInHierarchy;
     static string Text(string path) => Host.Find(path).GetComponent<Text>().text;
@@ -105,7 +105,7 @@ public class MarketplaceTests
         Assert.True(Vector3.Distance(Camera.main.transform.position, Host.Find("Player/Main View").transform.position) < 1);
     }
 
-    static Transform OpenClothGame(params string[] inventory)
+    internal static Transform OpenClothGame(params string[] inventory)
     {
         Market(inventory);
         TalkTo("Clothmaker");
