@@ -39,15 +39,16 @@ namespace UnityEngine.AI
             moved = Vector3.zero;
             if (!onPath || isStopped) return;
             Vector3 pos = transform.position, to = target - pos;
-            float dist = to.magnitude, step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
+            // It walks at speed until it is within stoppingDistance (the last step ends inside it)
+            float dist = to.magnitude, step = Mathf.Min(speed * Time.deltaTime, dist);
             if (step > 0)
             {
                 Vector3 way = to / dist;
-                transform.position = pos + way * step;
+                transform.position = step < dist ? pos + way * step : target;
                 if (Time.deltaTime > 0) moved = way * (step / Time.deltaTime);
                 if (way.x * way.x + way.z * way.z > 1e-8f) transform.rotation = Quaternion.LookRotation(new Vector3(way.x, 0, way.z));
             }
-            if (dist - Mathf.Max(step, 0) <= stoppingDistance + 1e-4f) onPath = false;
+            if (dist - Mathf.Max(step, 0) <= stoppingDistance) onPath = false;
         }
     }
 }
