@@ -28,7 +28,7 @@ public static class VillageCutscenes
         Vector3 field = At("Yam Field/Yam Plant 1", p + new Vector3(-6, 0, 5));
         GameObject mother = Obj("Mother", null, p + new Vector3(-2.5f, 0, 0));
         mother.transform.LookAt(p);
-        Box(mother, new Vector3(1, 2, 1), center: new Vector3(0, 1, 0));
+        Box(mother, new Vector3(1, 2, 1), true, new Vector3(0, 1, 0)); // to talk to, not in the way
         NavMeshAgent motherAgent = Add<NavMeshAgent>(mother);
         motherAgent.enabled = false; // she stands; the cutscene only turns her to the child
         Add<Dialogue>(mother, d =>
@@ -45,9 +45,8 @@ public static class VillageCutscenes
         // Ananse comes to the field, plays his yam game, then runs off over the bridge and through the hornets
         GameObject ananse = GameObject.Find("Ananse");
         NavMeshAgent anansi = ananse ? ananse.GetComponent<NavMeshAgent>() : null;
-        // He waits for the cutscenes: the yam game's pattern event sets him walking his pattern
-        AnansiBehaviour pattern = ananse ? ananse.GetComponent<AnansiBehaviour>() : null;
-        if (pattern) pattern.enabled = false;
+        // His body under the basket: what the hive lands on (its scripts look for a name starting "Anansi")
+        if (ananse) Box(Obj("AnansiBody", ananse.transform, ananse.transform.position), new Vector3(0.8f, 1, 0.8f), false, new Vector3(0, 0.5f, 0));
         Vector3 bridge = At("Bridge", p + new Vector3(-4, 0, -9));
         GameObject chasePoints = Obj("Chase_Waypoints");
         // The bee triggers in scene order: the two along the way, then the hive's

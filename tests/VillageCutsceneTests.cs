@@ -92,6 +92,52 @@ public class VillageCutsceneTests
         Assert.Equal(3, Manager.Instance.spawner.DunkCount);
     }
 
+    [Fact]
+    public void TheChaseEndsWithTheHiveOnAnansesBasketThenTheMarketplaceLoads()
+    {
+        var chase = Chapter<ChaseCutscene>("Chase");
+        Transform ananse = Host.Find("Ananse").transform;
+        BeeTrigger[] bees = UnityEngine.Object.FindObjectsOfType<BeeTrigger>();
+        CatchUp(chase);                   // over the bridge
+        TalkUntil(chase, E.TRIGGER_BEES);
+        Play.Until(() => bees[0].bees.gameObject.activeSelf, 10, "the first hornets");
+        CatchUp(chase);                   // round the hornets
+        Play.Until(() => bees[1].bees.gameObject.activeSelf, 10, "the second hornets");
+        CatchUp(chase);                   // under the hive
+        TalkUntil(chase, E.BEES_ATTACKING_ANANSI, 30);
+        Transform hive = bees[2].transform;
+        Put(hive, Player.transform.position + Player.transform.forward * 3 + Vector3.up); // brought down within reach
+        Face(hive);
+        Host.Press("E");
+        Play.Until(() => Manager.Instance.thrower.heldObject == hive, 5, "the hive in the mask's hold");
+        for (int i = 0; i < 4 && Manager.Instance.targeter.currentTarget?.name != "BasketTarget"; i++) Host.Press("Target");
+        Host.Press("Fire2");
+        Until(chase, E.DROP_ANANSIBASKET, 10);
+        TalkUntil(chase, E.NEXT_SCENE, 20);
+        Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 3, 3, "the Marketplace");
+    }
+
+    [Fact]
+    public void ACutsceneSoundPlaysAtItsEventInItsOwnCutsceneOnly()
+    {
+        var chase = Chapter<ChaseCutscene>("Chase");
+        CatchUp(chase);
+        TalkUntil(chase, E.TRIGGER_BEES);
+        Engine.Frames(2);
+        Assert.Single(Engine.Log, "[audio] Hornets: hornets_buzz");
+        // the chase's Ananse runs too, but the laugh is the yam game's
+        Assert.DoesNotContain("[audio] Ananse Laugh: ananse_laugh", Engine.Log);
+    }
+
+    // Follows Ananse once the chase waits for the player to come near him
+    static void CatchUp(ChaseCutscene chase)
+    {
+        TalkUntil(chase, E.WAIT_TIL_NEAR_ANANSE, 30, chase.eventIndex);
+        NavMeshAgent ananse = Host.Find("Ananse").GetComponent<NavMeshAgent>();
+        Play.Until(() => ananse.velocity == Vector3.zero, 10, "Ananse to stop");
+        Put(Player.transform, ananse.transform.position + new Vector3(6, 0, 6));
+    }
+
     // Grabs a yam with the mask (E), harvesting a plant first when none lies about, then throws it
     // at the basket (Fire2) once the cutscene waits for it and Ananse stands still
     static void ThrowAYam(YamCutscene yam, E waitingFor)
