@@ -45,8 +45,6 @@ public static class VillageCutscenes
         // Ananse comes to the field, plays his yam game, then runs off over the bridge and through the hornets
         GameObject ananse = GameObject.Find("Ananse");
         NavMeshAgent anansi = ananse ? ananse.GetComponent<NavMeshAgent>() : null;
-        // His body under the basket: what the hive lands on (its scripts look for a name starting "Anansi")
-        if (ananse) Box(Obj("AnansiBody", ananse.transform, ananse.transform.position), new Vector3(0.8f, 1, 0.8f), false, new Vector3(0, 0.5f, 0));
         Vector3 bridge = At("Bridge", p + new Vector3(-4, 0, -9));
         GameObject chasePoints = Obj("Chase_Waypoints");
         // The bee triggers in scene order: the two along the way, then the hive's

@@ -30,8 +30,15 @@ public class VillageCutsceneTests
         {
             Engine.Run(0.3f);
             Host.Press("Fire");
+            CloseFacts();
         }
         Assert.Equal(e, cs.currentEventEnum);
+    }
+
+    // The facts panel that the hornets open pauses the game until the user closes it
+    static void CloseFacts()
+    {
+        if (Time.timeScale < 0.001f) Play.Click("InformationMenu/Information Panel/Close");
     }
 
     static void Until(SankofaCutscene cs, E e, float seconds) => Play.Until(() => cs.currentEventEnum == e, seconds, e.ToString());
@@ -61,7 +68,6 @@ public class VillageCutsceneTests
         TalkUntil(mother, E.WAIT_TIL_FIELD);
         Assert.Equal("YAMS", Host.Find("InformationMenu/Information Panel/Title").GetComponent<Text>().text);
         Assert.Null(Host.Find("spider"));
-        Play.Click("InformationMenu/Information Panel/Close");
         Engine.Run(1);
         Assert.Equal(E.WAIT_TIL_FIELD, mother.currentEventEnum);
         Put(Player.transform, Host.Find("Mother_PlayerWaypoints/waypoint (1)").transform.position + new Vector3(2, 0, 2));
@@ -98,12 +104,12 @@ public class VillageCutsceneTests
         var chase = Chapter<ChaseCutscene>("Chase");
         Transform ananse = Host.Find("Ananse").transform;
         BeeTrigger[] bees = UnityEngine.Object.FindObjectsOfType<BeeTrigger>();
-        CatchUp(chase);                   // over the bridge
+        CatchUp(chase, 19);               // over the bridge
         TalkUntil(chase, E.TRIGGER_BEES);
         Play.Until(() => bees[0].bees.gameObject.activeSelf, 10, "the first hornets");
-        CatchUp(chase);                   // round the hornets
+        CatchUp(chase, 36);               // round the hornets
         Play.Until(() => bees[1].bees.gameObject.activeSelf, 10, "the second hornets");
-        CatchUp(chase);                   // under the hive
+        CatchUp(chase, 44);               // under the hive
         TalkUntil(chase, E.BEES_ATTACKING_ANANSI, 30);
         Transform hive = bees[2].transform;
         Put(hive, Player.transform.position + Player.transform.forward * 3 + Vector3.up); // brought down within reach
@@ -121,7 +127,7 @@ public class VillageCutsceneTests
     public void ACutsceneSoundPlaysAtItsEventInItsOwnCutsceneOnly()
     {
         var chase = Chapter<ChaseCutscene>("Chase");
-        CatchUp(chase);
+        CatchUp(chase, 19);
         TalkUntil(chase, E.TRIGGER_BEES);
         Engine.Frames(2);
         Assert.Single(Engine.Log, "[audio] Hornets: hornets_buzz");
@@ -129,10 +135,15 @@ public class VillageCutsceneTests
         Assert.DoesNotContain("[audio] Ananse Laugh: ananse_laugh", Engine.Log);
     }
 
-    // Follows Ananse once the chase waits for the player to come near him
-    static void CatchUp(ChaseCutscene chase)
+    // Follows Ananse once the chase reaches its wait for the player (the event at that index)
+    static void CatchUp(ChaseCutscene chase, int waitAt)
     {
-        TalkUntil(chase, E.WAIT_TIL_NEAR_ANANSE, 30, chase.eventIndex);
+        for (float t = 0; t < 30 && chase.eventIndex <= waitAt; t += 0.3f)
+        {
+            Engine.Run(0.3f);
+            Host.Press("Fire");
+            CloseFacts();
+        }
         NavMeshAgent ananse = Host.Find("Ananse").GetComponent<NavMeshAgent>();
         Play.Until(() => ananse.velocity == Vector3.zero, 10, "Ananse to stop");
         Put(Player.transform, ananse.transform.position + new Vector3(6, 0, 6));
