@@ -122,6 +122,7 @@ public static class VillageScene
             b.waitTimes = new float[] { 2, 4, 2 };
             b.dialogue = new[] { "Too slow! Try again!", "Ha! Throw me a yam if you can!", "Over here, child!" };
             b.loop = true;
+            b.enabled = false; // the yam game's pattern event switches it on
         });
     }
 

@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public static class Play
@@ -12,6 +13,14 @@ public static class Play
         Host.Setup(dir);
         Engine.Echo = false;
         Assert.True(Host.Start(scene));
+        return dir;
+    }
+
+    /// <summary>The scene with its cutscenes switched off before their first frame: the player is free.</summary>
+    public static string StartFree(string scene)
+    {
+        string dir = Start(scene);
+        foreach (SankofaCutscene c in Object.FindObjectsOfType<SankofaCutscene>()) c.enabled = false;
         return dir;
     }
 

@@ -14,7 +14,7 @@ public class VillageMenusTests
     [Fact]
     public void PauseStopsTheWorldAndExitGoesToTheMenu()
     {
-        Play.Start("Village");
+        Play.StartFree("Village");
         Engine.Run(0.5f);
         Transform villager = Host.Find("Villagers/Kwabena").transform, player = Player;
         Host.Press("Pause");
@@ -41,7 +41,7 @@ public class VillageMenusTests
     [Fact]
     public void ACollectedSymbolIsUnlockedSavedAndGoneNextTime()
     {
-        string data = Play.Start("Village");
+        string data = Play.StartFree("Village");
         Engine.Run(0.5f);
         Host.Find("Sankofa").transform.position = Player.position + Vector3.up;
         Input.Hold("W");
@@ -71,7 +71,7 @@ public class VillageMenusTests
     [Fact]
     public void TheYamFactsTurnTheirPagesAndEscapeClosesThem()
     {
-        Play.Start("Village");
+        Play.StartFree("Village");
         Engine.Run(0.5f);
         // What the mother's cutscene does when it shows the yam facts
         GameObject menu = Host.Find("InformationMenu");
@@ -97,7 +97,7 @@ public class VillageMenusTests
     [Fact]
     public void TheMinimapFollowsThePlayerAndNamesTheArea()
     {
-        Play.Start("Village");
+        Play.StartFree("Village");
         Engine.Run(0.5f);
         Player.position = new Vector3(-9, 0, 7);
         Engine.Run(0.5f);
@@ -112,7 +112,7 @@ public class VillageMenusTests
     [Fact]
     public void ZonesLoopTheirSoundWhileThePlayerIsInside()
     {
-        Play.Start("Village");
+        Play.StartFree("Village");
         Engine.Run(0.5f);
         Player.position = new Vector3(-40, 0, 0);
         Engine.Run(0.2f);
@@ -133,7 +133,7 @@ public class VillageMenusTests
     [Fact]
     public void AControllerSwitchesTheHints()
     {
-        Play.Start("Village");
+        Play.StartFree("Village");
         Engine.Run(0.5f);
         Input.PlugController(true);
         Engine.Frame();
@@ -149,7 +149,7 @@ public class VillageMenusTests
     [Fact]
     public void HornetsPushThePlayerBackAndTheHiveBurstsOnAnanse()
     {
-        Play.Start("Village");
+        Play.StartFree("Village");
         Engine.Run(0.5f);
         BeeTrigger bees = Host.Find("BeeTrigger 1").GetComponent<BeeTrigger>();
         bees.Trigger(); // as the chase cutscene's TRIGGER_BEES does

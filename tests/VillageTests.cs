@@ -18,8 +18,8 @@ public class VillageTests
     /// <summary>The Village with no cutscene playing, as in the editor with the cutscenes switched off.</summary>
     static void StartVillage()
     {
-        Play.Start("Village");
-        foreach (SankofaCutscene c in Object.FindObjectsOfType<SankofaCutscene>()) c.enabled = false;
+        Play.StartFree("Village");
+        Host.Find("Ananse").GetComponent<AnansiBehaviour>().enabled = true; // as the yam game's pattern event does
         Engine.Frame();
     }
 
