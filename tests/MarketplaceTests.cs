@@ -96,7 +96,13 @@ public class MarketplaceTests
         Engine.Frames(2);
         Assert.True(Host.Find("Adinkra Cloth Game/Cloth Panel/ClothSlider").GetComponent<ControllerSlider>().IsSelected);
         Host.Press("Target");
-        Assert.True(Host.Find("Adinkra Cloth Game/Adinkra Panel/AdinkraSlider").GetComponent<ControllerSlider>().IsSelected);
+        Slider symbols = Host.Find("Adinkra Cloth Game/Adinkra Panel/AdinkraSlider").GetComponent<Slider>();
+        Assert.True(symbols.GetComponent<ControllerSlider>().IsSelected);
+        float before = symbols.value;
+        Input.SetAxis("RightJoystickY", -1);
+        Engine.Frames(5);
+        Input.SetAxis("RightJoystickY", 0);
+        Assert.True(symbols.value < before); // the right stick moves the chosen slider
         Host.Press("Cancel");
         Assert.False(Active("Adinkra Cloth Game/Control Panel"));
         Assert.True(Active("Player"));

@@ -155,6 +155,5 @@ namespace UnityEngine
         internal object waitingFor;
         internal float resumeAt;
         internal bool done;
-        internal string method;
     }
 }
