@@ -37,7 +37,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void Walks_runs_and_jumps_with_the_camera_following()
+    public void WalksRunsAndJumpsWithTheCameraFollowing()
     {
         StartVillage();
         Transform player = Player.transform, cam = Camera.main.transform;
@@ -66,7 +66,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void Target_locks_on_the_nearest_then_cycles_and_a_long_hold_clears()
+    public void TargetLocksOnTheNearestThenCyclesAndALongHoldClears()
     {
         StartVillage();
         Image reticle = Host.Find("Canvas/TargetReticle").GetComponent<Image>();
@@ -91,7 +91,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void The_mask_harvests_a_yam_plant_and_shows_dust_while_moving()
+    public void TheMaskHarvestsAYamPlantAndShowsDustWhileMoving()
     {
         StartVillage();
         GameObject spawner = Host.Find("YamSpawner");
@@ -123,7 +123,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void The_mask_hooks_the_bridge_plank_into_the_gap()
+    public void TheMaskHooksTheBridgePlankIntoTheGap()
     {
         StartVillage();
         TabTo("Gap");
@@ -136,7 +136,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void A_grabbed_yam_thrown_at_the_basket_counts_one_dunk()
+    public void AGrabbedYamThrownAtTheBasketCountsOneDunk()
     {
         StartVillage();
         Host.Press("Target");
@@ -161,7 +161,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void Ananse_walks_his_pattern_waits_talks_and_loops()
+    public void AnanseWalksHisPatternWaitsTalksAndLoops()
     {
         StartVillage();
         Transform ananse = Host.Find("Ananse").transform;
@@ -181,7 +181,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void The_spider_waits_to_be_spoken_to_then_leads_along_its_waypoints()
+    public void TheSpiderWaitsToBeSpokenToThenLeadsAlongItsWaypoints()
     {
         StartVillage();
         Transform spider = Host.Find("AI_Spider").transform;
@@ -202,7 +202,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void A_villager_talks_page_by_page_and_stops_when_the_player_walks_away()
+    public void AVillagerTalksPageByPageAndStopsWhenThePlayerWalksAway()
     {
         StartVillage();
         Play.Until(() => !DialoguePanel.activeSelf, 3, "Ananse's first call to end");
@@ -226,7 +226,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void A_mover_waits_at_each_end_and_the_loading_zone_loads_the_market()
+    public void AMoverWaitsAtEachEndAndTheLoadingZoneLoadsTheMarket()
     {
         StartVillage();
         Transform mover = Host.Find("Moving Target").transform;
@@ -244,7 +244,7 @@ public class VillageTests
     }
 
     [Fact]
-    public void The_name_from_the_character_select_is_the_players_in_the_dialogue_panel()
+    public void TheNameFromTheCharacterSelectIsThePlayersInTheDialoguePanel()
     {
         Host.Setup(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N")));
         Engine.Echo = false;

@@ -12,7 +12,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume = 1;
-        public static bool pause;
     }
 
     public class AudioSource : Behaviour
@@ -20,7 +19,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool playOnAwake = true;
-        public bool mute;
         public float volume = 1;
         public float pitch = 1;
         bool playing, awakePlayed;
@@ -57,7 +55,6 @@ namespace UnityEngine
             if (clip != null && playing) Engine.Print("[audio] " + name + ": stop " + clip.name);
             playing = false;
         }
-        public void Pause() => playing = false;
 
         bool Audible(AudioClip c = null)
         {

@@ -301,7 +301,6 @@ namespace UnityEngine
                     WaitForSeconds _ => Time.time >= c.resumeAt - 1e-5f,
                     Coroutine other => other.done,
                     AsyncOperation op => op.isDone,
-                    WaitForFixedUpdate _ => true,
                     WaitForEndOfFrame _ => false,
                     _ => true,
                 };
@@ -321,9 +320,6 @@ namespace UnityEngine
         }
 
         internal static void Invoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
-        internal static void CancelInvoke(MonoBehaviour mb, string method) =>
-            invokes.RemoveAll(i => i.mb == mb && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invokes.Any(i => i.mb == mb && i.method == method);
 
         static void RunInvokes()
         {

@@ -41,7 +41,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -61,7 +60,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => Engine.Components(false).OfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.Components(false).OfType<T>().ToArray();
-        public static Object FindObjectOfType(Type t) => Engine.Components(false).FirstOrDefault(t.IsInstanceOfType);
     }
 
     public static class Resources

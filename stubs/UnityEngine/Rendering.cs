@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
         public RenderTexture targetTexture;
 
@@ -84,8 +83,6 @@ namespace UnityEngine
                     if (sx < rt.width && sy < rt.height && dx < width && dy < height) pixels[dy * width + dx] = rt.pixels[sy * rt.width + sx];
                 }
         }
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
-        public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
         public void Apply() { }
 
         public byte[] EncodeToJPG() => EncodeToJPG(75);
@@ -124,7 +121,6 @@ namespace UnityEngine
         public Sprite(string name, Texture2D texture = null) { this.name = name; this.texture = texture; assets.Add(this); }
     }
 
-    public class Material : Object { public Color color = Color.white; }
 
     public class ParticleSystem : Component
     {
@@ -162,9 +158,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetTrigger(string name) => parameters[name] = true;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
     }
 }
 

@@ -57,9 +57,7 @@ namespace UnityEngine
         public static bool GetButtonUp(string name) => up.Contains(name);
         public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
         public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key.ToString());
         public static bool GetMouseButtonDown(int button) => down.Contains("Mouse" + button);
-        public static bool GetMouseButton(int button) => held.Contains("Mouse" + button);
         public static string[] GetJoystickNames() => (string[])joysticks.Clone();
 
         public static float GetAxisRaw(string name) => GetAxis(name);
@@ -71,7 +69,6 @@ namespace UnityEngine
             return Mathf.Clamp(v, -1, 1);
         }
         static float Keys(KeyCode a, KeyCode b) => GetKey(a) || GetKey(b) ? 1 : 0;
-        public static Vector3 mousePosition => new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
     }
 
     public static class Debug
@@ -83,14 +80,12 @@ namespace UnityEngine
         static string FirstFrame(Exception e) => e.StackTrace?.Split('\n').FirstOrDefault()?.Trim() ?? "";
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0) { }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
     }
 
     public static class Application
     {
         public static string persistentDataPath { get; set; } = System.IO.Directory.GetCurrentDirectory();
         public static void Quit() => Engine.Quit();
-        public static bool isPlaying => true;
     }
 
     public static class PlayerPrefs
@@ -102,7 +97,6 @@ namespace UnityEngine
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public static class Screen
@@ -129,7 +123,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => names[layer] ?? "";
         public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i);
         /// <summary>A host call: names a project layer, as the project's tag manager does.</summary>
         public static void Register(int layer, string name) { names[layer] = name; }
@@ -142,7 +135,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => buildIndex >= 0;
     }
 
     public static class SceneManager
@@ -167,6 +159,5 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
     }
 }
