@@ -14,6 +14,7 @@ public static class Program
             Console.Error.WriteLine("No scene named " + args[0] + ". Scenes: " + string.Join(", ", Engine.SceneNames));
             return 2;
         }
+        Engine.Frame(); // the first frame is shown before the user can give input
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             Host.Command(line);
