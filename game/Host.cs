@@ -123,7 +123,7 @@ public static class Host
             if (t.enabled && t.color.a > 0 && !string.IsNullOrEmpty(t.text))
                 Console.WriteLine(PathOf(t.gameObject) + ": \"" + t.text.Replace("\n", "\\n") + "\"" + (t.color.a < 1 ? " (alpha " + t.color.a.ToString("0.00") + ")" : ""));
         var panels = Engine.AllObjects().Where(g => g.activeInHierarchy && (g.name.Contains("Panel") || g.name.Contains("Menu")) &&
-            g.GetComponents<Graphic>().Any(i => i.enabled && i.color.a > 0)).Select(PathOf);
+            g.GetComponent<Selectable>() == null && g.GetComponents<Graphic>().Any(i => i.enabled && i.color.a > 0)).Select(PathOf);
         Console.WriteLine("panels: " + string.Join(", ", panels));
     }
 
