@@ -1,6 +1,7 @@
 // Helpers for the scene builders: what the Unity editor does when a scene is made by hand.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -42,6 +43,10 @@ public static class Build
         set?.Invoke(c);
         return c;
     }
+
+    /// <summary>A private [SerializeField] value, as the inspector sets it.</summary>
+    public static void Inspector(object component, string field, object value) =>
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
 
     public static BoxCollider Box(GameObject go, Vector3 size, bool trigger = false, Vector3? center = null)
     {

@@ -20,8 +20,7 @@ public static class MarketplaceScene
         Transform c = rig.canvas.transform;
         GameObject minimap = rig.minimapMenu;
         GameObject inventory = GameObject.Find("Inventory");
-        GameObject location = Find(c, "Location Text");
-        if (location != null) location.GetComponent<Text>().text = "Marketplace";
+        rig.minimap.transform.Find("Location Text").GetComponent<Text>().text = "Marketplace";
 
         GameObject ground = Obj("Terrain", null, 0, -0.5f, 0);
         Box(ground, new Vector3(120, 1, 120));
@@ -43,9 +42,9 @@ public static class MarketplaceScene
         GameObject manager = Obj("CutsceneManager");
         manager.AddComponent<CutscenePicker>();
         DadMarketCutscene dad = manager.AddComponent<DadMarketCutscene>();
-        PlayerRig.Inspector(dad, "navAnansi", father.GetComponent<NavMeshAgent>());
+        Inspector(dad, "navAnansi", father.GetComponent<NavMeshAgent>());
         GameObject start = Obj("Market Start", null, 0, 0, 0);
-        PlayerRig.Inspector(dad, "playerWaypoints", new[] { start.transform });
+        Inspector(dad, "playerWaypoints", new[] { start.transform });
         MarketEndCutscene end = manager.AddComponent<MarketEndCutscene>();
         end.enabled = false;
         end.endSceneCamera = Obj("End Scene Camera", null, new Vector3(0, 6, -20), false);
@@ -112,7 +111,7 @@ public static class MarketplaceScene
         }
         drum.scoreText = Text("Score", g, "0/5", 960, 760);
         drum.inventory = inventory;
-        drum.adinkra_button = Find(c, "Dono button");
+        drum.adinkra_button = Host.Find("Dono button");
         drum.donoImage1 = Sprite("dono_novice");
         drum.donoImage2 = Sprite("dono_adequate");
         drum.donoImage3 = Sprite("dono_master");
@@ -144,13 +143,10 @@ public static class MarketplaceScene
 
         // The drum hints that the control hints switch with a controller plugged in.
         ControlsUIManager controls = Object.FindObjectOfType<ControlsUIManager>();
-        if (controls != null)
-        {
-            controls.Drum1KeyboardText = hints[0]; controls.Drum1ControllerText = hints[1];
-            controls.Drum2KeyboardText = hints[2]; controls.Drum2ControllerText = hints[3];
-            controls.Drum3KeyboardText = hints[4]; controls.Drum3ControllerText = hints[5];
-            controls.Drum4KeyboardText = hints[6]; controls.Drum4ControllerText = hints[7];
-        }
+        controls.Drum1KeyboardText = hints[0]; controls.Drum1ControllerText = hints[1];
+        controls.Drum2KeyboardText = hints[2]; controls.Drum2ControllerText = hints[3];
+        controls.Drum3KeyboardText = hints[4]; controls.Drum3ControllerText = hints[5];
+        controls.Drum4KeyboardText = hints[6]; controls.Drum4ControllerText = hints[7];
         return drum;
     }
 
@@ -169,7 +165,7 @@ public static class MarketplaceScene
         ui.Minimap = minimap;
         ui.MainCanvas = game.GetComponent<Canvas>();
         ui.MainCamera = rig.camera.GetComponent<Camera>();
-        CameraLerp lerp = rig.camera.GetComponent<CameraLerp>() ?? rig.camera.AddComponent<CameraLerp>();
+        CameraLerp lerp = rig.camera.AddComponent<CameraLerp>();
         // The main view: the camera's place behind the player, where it glides back after the game.
         lerp.mainView = Obj("Main View", rig.player.transform).transform;
         lerp.mainView.localPosition = new Vector3(0, 2.5f, -5.9f);
@@ -300,12 +296,5 @@ public static class MarketplaceScene
         d.myName = shownName;
         d.dialogs.Add(new ListWrapper { myList = new List<string>(pages) });
         return go;
-    }
-
-    static GameObject Find(Transform root, string name)
-    {
-        foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
-            if (t.name == name) return t.gameObject;
-        return null;
     }
 }

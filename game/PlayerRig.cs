@@ -1,6 +1,5 @@
 // The player rig that the Village and the Marketplace share, built by one function as a Unity
 // prefab would be: the Player with its camera, hand, canvas, menus and event system.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -111,8 +110,4 @@ public static class PlayerRig
         Obj(name, parent).transform.localPosition = new Vector3(x, y, z);
 
     static AudioClip[] Clips(params string[] names) => System.Array.ConvertAll(names, n => Clip(n, 0.3f));
-
-    /// <summary>A private [SerializeField] value, as the inspector sets it.</summary>
-    public static void Inspector(object component, string field, object value) =>
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
 }

@@ -45,7 +45,7 @@ public static class RigMenus
         // Pause menu: the object keeps no graphic of its own, so that hiding its graphics leaves it running
         GameObject pauseObj = Ui("PauseMenu", c, 960, 540, 10, 10);
         PauseMenu pause = Add<PauseMenu>(pauseObj, p => { p.Minimap = minimap; p.otherUIElements = new[] { hints }; });
-        PlayerRig.Inspector(pause, "menuSceneName", "Menu");
+        Inspector(pause, "menuSceneName", "Menu");
         Transform pp = Panel("Pause Panel", pauseObj.transform).transform;
         Text("Title", pp, "Paused", 960, 780);
         Button resume = Button("Resume", pp, pause.ToggleActive, 960, 640, "Resume");
@@ -56,10 +56,10 @@ public static class RigMenus
 
         // Inventory: the saved symbols, and the menu that shows them (also the collect panel of the pick-ups)
         Add<InventoryManager>(Obj("Inventory"));
-        SelectSlider select = rig.canvas.GetComponent<SelectSlider>() ?? Add<SelectSlider>(rig.canvas);
+        SelectSlider select = Add<SelectSlider>(rig.canvas);
         GameObject invObj = Ui("Inventory Panel", c, 960, 540, 10, 10);
         InventoryMenu inv = Add<InventoryMenu>(invObj, m => { m.Minimap = minimap; m.MainCanvas = rig.canvas.GetComponent<Canvas>(); });
-        PlayerRig.Inspector(inv, "menuSceneName", "Menu");
+        Inspector(inv, "menuSceneName", "Menu");
         Transform ip = invObj.transform;
         Panel("Background", ip, true, 960, 540, 1400, 800);
         Text("Title", ip, "Inventory", 960, 900);
@@ -91,7 +91,7 @@ public static class RigMenus
         // Facts panel: the cutscenes and the hornets fill it in; J shows it again
         GameObject infoObj = Ui("InformationMenu", c, 960, 540, 10, 10);
         InformationPanelMenu infoMenu = Add<InformationPanelMenu>(infoObj, m => m.Minimap = minimap);
-        PlayerRig.Inspector(infoMenu, "menuSceneName", "Menu");
+        Inspector(infoMenu, "menuSceneName", "Menu");
         InformationPanelManager info = Add<InformationPanelManager>(infoObj);
         Transform fp = (info.InformationPanel = Panel("Information Panel", infoObj.transform, true, 960, 540, 1200, 800)).transform;
         // The real facts panel for the minimap menu's check, in place of the rig's stand-in

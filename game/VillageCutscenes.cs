@@ -1,6 +1,5 @@
 // The Village's CutsceneManager, its cutscenes and the objects their events look up.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -25,7 +24,7 @@ public static class VillageCutscenes
 
         // The mother before the child at home, the spider that drops beside her, the way to the yam
         // field and its gate (waypoint (1) is the field's edge, which the mother's cutscene waits for)
-        Vector3 field = At("Yam Field/Yam Plant 1", p + new Vector3(-6, 0, 5));
+        Vector3 field = At("Yam Field/Yam Plant 1");
         GameObject mother = Obj("Mother", null, p + new Vector3(-2.5f, 0, 0));
         mother.transform.LookAt(p);
         Box(mother, new Vector3(1, 2, 1), true, new Vector3(0, 1, 0)); // to talk to, not in the way
@@ -43,21 +42,20 @@ public static class VillageCutscenes
         Obj("Gate", null, field + new Vector3(4, 0, -1));
 
         // Ananse comes to the field, plays his yam game, then runs off over the bridge and through the hornets
-        GameObject ananse = GameObject.Find("Ananse");
-        NavMeshAgent anansi = ananse ? ananse.GetComponent<NavMeshAgent>() : null;
-        Vector3 bridge = At("Bridge", p + new Vector3(-4, 0, -9));
+        NavMeshAgent anansi = GameObject.Find("Ananse").GetComponent<NavMeshAgent>();
+        Vector3 bridge = At("Bridge");
         GameObject chasePoints = Obj("Chase_Waypoints");
         // The bee triggers in scene order: the two along the way, then the hive's
         BeeTrigger[] bees = Object.FindObjectsOfType<BeeTrigger>();
-        Vector3 Bees(int i, Vector3 fallback) => bees.Length > i ? Ground(bees[i].transform.position, p.y) : fallback;
+        Vector3 Bees(int i) => Ground(bees[i].transform.position, p.y);
         Transform[] chaseAnansi =
         {
             Point("Ananse 1", chasePoints, bridge + new Vector3(0, 0, -11)),
-            Point("Ananse 2", chasePoints, Bees(0, bridge + new Vector3(-6, 0, -60))),
-            Point("Ananse 3", chasePoints, Bees(1, bridge + new Vector3(14, 0, -80))),
-            Point("Ananse 4", chasePoints, Bees(2, bridge + new Vector3(4, 0, -100))),
-            Point("Ananse 5", chasePoints, Bees(2, bridge) + new Vector3(20, 0, -20)),
-            Point("Ananse 6", chasePoints, Bees(2, bridge) + new Vector3(40, 0, -40)),
+            Point("Ananse 2", chasePoints, Bees(0)),
+            Point("Ananse 3", chasePoints, Bees(1)),
+            Point("Ananse 4", chasePoints, Bees(2)),
+            Point("Ananse 5", chasePoints, Bees(2) + new Vector3(20, 0, -20)),
+            Point("Ananse 6", chasePoints, Bees(2) + new Vector3(40, 0, -40)),
         };
         Transform[] chasePlayer =
         {
@@ -110,7 +108,7 @@ public static class VillageCutscenes
         end.marketMusic = villageMusic;
         end.marketEndMusic = endMusic;
         end.comingSoonPanel = comingSoon;
-        Add<MotherSwitchLayer>(mother, m => Set(m, "cutscene", motherScene));
+        Add<MotherSwitchLayer>(mother, m => Inspector(m, "cutscene", motherScene));
 
         // The cutscene sounds: the AudioManager passes each event on to these
         GameObject sounds = Obj("CutsceneAudio");
@@ -128,21 +126,11 @@ public static class VillageCutscenes
     {
         T cs = manager.AddComponent<T>();
         cs.enabled = false;
-        Set(cs, "navAnansi", navAnansi);
-        Set(cs, "anansiWaypoints", anansiWaypoints ?? new Transform[0]);
-        Set(cs, "playerWaypoints", playerWaypoints ?? new Transform[0]);
-        Set(cs, "beeTriggers", beeTriggers ?? new BeeTrigger[0]);
+        Inspector(cs, "navAnansi", navAnansi);
+        Inspector(cs, "anansiWaypoints", anansiWaypoints ?? new Transform[0]);
+        Inspector(cs, "playerWaypoints", playerWaypoints ?? new Transform[0]);
+        Inspector(cs, "beeTriggers", beeTriggers ?? new BeeTrigger[0]);
         return cs;
-    }
-
-    // A serialized field that the inspector sets and the script keeps private
-    static void Set(object o, string field, object value)
-    {
-        for (System.Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-            if (f != null) { f.SetValue(o, value); return; }
-        }
     }
 
     static GameObject Cam(string name, Vector3 position, Vector3 lookAt)
@@ -167,12 +155,8 @@ public static class VillageCutscenes
         Add<CutsceneAudio>(go, a => { a.cutscene = cs; a.eventEnum = e; });
     }
 
-    // Where a thing of the Village world stands, else where it would be
-    static Vector3 At(string path, Vector3 fallback)
-    {
-        GameObject go = GameObject.Find(path);
-        return go ? go.transform.position : fallback;
-    }
+    // Where a thing of the Village world stands
+    static Vector3 At(string path) => GameObject.Find(path).transform.position;
 
     static Vector3 Ground(Vector3 v, float y) => new Vector3(v.x, y, v.z);
 }

@@ -6,8 +6,6 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
         public bool autoBraking = true;
         public bool isStopped;
@@ -20,7 +18,6 @@ namespace UnityEngine.AI
             get => targetSet ? target : transform.position;
             set { target = value; targetSet = onPath = true; }
         }
-        public bool SetDestination(Vector3 target) { destination = target; return true; }
         public bool hasPath => onPath;
         public bool pathPending => false;
         public Vector3 velocity => enabled ? moved : Vector3.zero;
@@ -29,10 +26,10 @@ namespace UnityEngine.AI
         public bool Warp(Vector3 newPosition)
         {
             transform.position = newPosition;
-            ResetPath();
+            targetSet = onPath = false;
+            moved = Vector3.zero;
             return true;
         }
-        public void ResetPath() { targetSet = onPath = false; moved = Vector3.zero; }
 
         internal override void EngineUpdate()
         {

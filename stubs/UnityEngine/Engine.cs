@@ -138,8 +138,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static void ParentChanged(GameObject g) { }
-
         internal static bool NeedsRectTransform(Type t) =>
             t.Namespace == "UnityEngine.UI" || t == typeof(Canvas);
 
@@ -177,7 +175,7 @@ namespace UnityEngine
                     else
                     {
                         coroutines.RemoveAll(c => c.owner == mb);
-                        if (mb.enabledSent) { mb.enabledSent = false; Send(mb, "OnDisable"); }
+                        Disable(mb);
                     }
                 }
             }
@@ -187,7 +185,12 @@ namespace UnityEngine
         {
             if (loading || !(b is MonoBehaviour mb) || !mb.gameObject.activeInHierarchy) return;
             if (mb.enabled) Wake(mb);
-            else if (mb.enabledSent) { mb.enabledSent = false; Send(mb, "OnDisable"); }
+            else Disable(mb);
+        }
+
+        static void Disable(MonoBehaviour mb)
+        {
+            if (mb.enabledSent) { mb.enabledSent = false; Send(mb, "OnDisable"); }
         }
 
         static void RunStarts()
@@ -308,15 +311,9 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(Coroutine c) { if (c != null) Finish(c); }
         internal static void StopCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
             foreach (Coroutine c in coroutines.Where(c => c.owner == mb && c.root == routine).ToList()) Finish(c);
-        }
-        internal static void StopCoroutines(MonoBehaviour mb, string method)
-        {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == mb && (method == null || c.root.GetType().Name.Contains("<" + method + ">"))).ToList())
-                Finish(c);
         }
 
         internal static void Invoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
@@ -355,8 +352,7 @@ namespace UnityEngine
             {
                 List<GameObject> tree = Subtree(g).ToList();
                 foreach (GameObject d in tree)
-                    foreach (MonoBehaviour mb in d.components.OfType<MonoBehaviour>().ToList())
-                        if (mb.enabledSent) { mb.enabledSent = false; Send(mb, "OnDisable"); }
+                    foreach (MonoBehaviour mb in d.components.OfType<MonoBehaviour>().ToList()) Disable(mb);
                 foreach (GameObject d in tree)
                     foreach (MonoBehaviour mb in d.components.OfType<MonoBehaviour>().ToList())
                         if (mb.awoken) Send(mb, "OnDestroy");
@@ -374,7 +370,7 @@ namespace UnityEngine
                 if (c is Transform) { DestroyNow(c.gameObject); return; }
                 if (c is MonoBehaviour mb)
                 {
-                    if (mb.enabledSent) { mb.enabledSent = false; Send(mb, "OnDisable"); }
+                    Disable(mb);
                     if (mb.awoken) Send(mb, "OnDestroy");
                     coroutines.RemoveAll(co => co.owner == mb);
                 }
@@ -445,7 +441,7 @@ namespace UnityEngine
                 bool engine = t.Assembly == typeof(Engine).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly && !engine) continue;
+                    if (f.IsInitOnly && !engine) continue;
                     if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, MapValue(f.GetValue(from), map));
                 }

@@ -113,12 +113,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string method) =>
-            Engine.StartCoroutine(this, (IEnumerator)Engine.FindMethod(GetType(), method, 0).Invoke(this, null));
-        public void StopCoroutine(Coroutine c) => Engine.StopCoroutine(c);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
-        public void StopCoroutine(string method) => Engine.StopCoroutines(this, method);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
         public void Invoke(string method, float time) => Engine.Invoke(this, method, time);
     }
 
@@ -132,8 +127,8 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal IEnumerator root;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object waitingFor;
         internal float resumeAt;
         internal bool done;

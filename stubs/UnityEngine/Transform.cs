@@ -33,7 +33,6 @@ namespace UnityEngine
             parentField?.children.Remove(this);
             parentField = p;
             p?.children.Add(this);
-            Engine.ParentChanged(gameObject);
             if (worldPositionStays)
             {
                 position = pos; rotation = rot;
