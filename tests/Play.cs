@@ -20,8 +20,14 @@ public static class Play
     public static string StartFree(string scene)
     {
         string dir = Start(scene);
-        foreach (SankofaCutscene c in Object.FindObjectsOfType<SankofaCutscene>()) c.enabled = false;
+        Free();
         return dir;
+    }
+
+    /// <summary>Switches off the loaded scene's cutscenes before their first frame.</summary>
+    public static void Free()
+    {
+        foreach (SankofaCutscene c in Object.FindObjectsOfType<SankofaCutscene>()) c.enabled = false;
     }
 
     public static void Click(string path) => Assert.True(Engine.Click(Host.Find(path)), "nothing to click at " + path);

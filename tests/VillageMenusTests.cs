@@ -33,6 +33,12 @@ public class VillageMenusTests
         Engine.Run(1);
         Assert.NotEqual(was, villager.position);
         Host.Press("Pause");
+        Play.Click("Canvas/PauseMenu/Pause Panel/Unstuck");
+        Engine.Frame();
+        Assert.Equal(1, Time.timeScale);
+        Play.Free();
+        Engine.Run(0.5f);
+        Host.Press("Pause");
         Play.Click("Canvas/PauseMenu/Pause Panel/Exit to Menu");
         Engine.Frame();
         Assert.Equal("Menu", Play.Scene);
@@ -120,6 +126,18 @@ public class VillageMenusTests
         Player.position = new Vector3(0, 0, 0);
         Engine.Run(0.2f);
         Assert.Contains("[audio] AudioZone_BK: stop forest_ambience", Engine.Log);
+        // the farm music fades out on leaving and plays at full volume again on coming back
+        AudioSource farm = Host.Find("AudioZone_dadetrial").GetComponent<AudioSource>();
+        Player.position = new Vector3(-9, 0, 7);
+        Engine.Run(0.2f);
+        Player.position = Vector3.zero;
+        Engine.Run(0.5f);
+        Assert.InRange(farm.volume, 0.2f, 0.8f);
+        Engine.Run(1.5f);
+        Assert.Equal(0, farm.volume);
+        Player.position = new Vector3(-9, 0, 7);
+        Engine.Run(0.2f);
+        Assert.Equal(1, farm.volume);
         Play.Click("Village Drum");
         Play.Click("Village Drum");
         Assert.Single(Engine.Log, "[audio] Village Drum: drum_hit");

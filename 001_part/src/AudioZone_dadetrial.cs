@@ -1,7 +1,8 @@
 /*
- * Starts this object's AudioSource looping when an object tagged Player enters the trigger. On
- * exit, a coroutine lowers its volume toward zero and then clears the loop flag. Start caches the
- * source in music and sets its volume to 1, so Start must run before the exit fade reads music.
+ * Starts this object's AudioSource looping at full volume when an object tagged Player enters the
+ * trigger. On exit, a coroutine lowers its volume toward zero over the fade's seconds and then
+ * clears the loop flag. Start caches the source in music, so Start must run before the exit fade
+ * reads music.
  */
 using System;
 using System.Collections.Generic;
@@ -14,7 +15,7 @@ public class AudioZone_dadetrial : MonoBehaviour
     private string theCollider;
     private AudioSource music;
     private GameObject mainCamera;
-    private Single seconds;
+    private Single seconds = 2f;
     public virtual void Start()
     {
         mainCamera = GameObject.FindWithTag("Player");
@@ -27,6 +28,7 @@ public class AudioZone_dadetrial : MonoBehaviour
     {
         this.theCollider = other.tag;
         if (this.theCollider == "Player") {
+            this.music.volume = 1f;
             GetComponent<AudioSource>().Play();
             GetComponent<AudioSource>().loop = true;
         }
@@ -36,12 +38,12 @@ public class AudioZone_dadetrial : MonoBehaviour
     {
         this.theCollider = other.tag;
         if (this.theCollider == "Player") {
-            // The fade starts from the volume at exit time. Only Start restores full volume, so
-            // re-entering after a fade plays at the lowered level.
+            // The fade starts from the volume at exit time.
             var initialVolume = this.music.volume;
             var t = 0.2f;
-            // t starts at 0.2 and grows by frame time divided by seconds until it reaches 1. With
-            // an initial volume of 1 and t at 0.5, Lerp gives 0.5.
+            // t starts at 0.2 and grows by frame time divided by seconds until it reaches 1, so
+            // the fade takes 1.6 of the 2 seconds. With an initial volume of 1 and t at 0.5, Lerp
+            // gives 0.5.
             while (t < 1.0f) {
                 Debug.Log(string.Empty + t);
                 t += Time.deltaTime / this.seconds;

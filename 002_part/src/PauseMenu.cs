@@ -106,6 +106,7 @@ public class PauseMenu : MonoBehaviour
     public void Unstuck()
     {
         string sceneName = SceneManager.GetActiveScene().name;
+        Time.timeScale = 1;
         SceneManager.LoadScene(sceneName);
     }
 
