@@ -155,6 +155,9 @@ public class VillageTests
         TabTo("BasketTarget");
         Host.Press("Fire2");
         Assert.Null(Thrower.heldObject);
+        Transform mask = Host.Find("AncestorHand").transform, hold = Host.Find("SpiritHoldPos").transform;
+        Assert.True(Vector3.Distance(mask.position, hold.position) > 0.5f, "the mask glides back to the hand");
+        Play.Until(() => Vector3.Distance(mask.position, hold.position) < 0.01f, 2, "the mask in the hand");
         Play.Until(() => Singleton<Manager>.Instance.spawner.DunkCount > 0, 3, "the yam in the basket");
         Engine.Run(1);
         Assert.Equal(1, Singleton<Manager>.Instance.spawner.DunkCount);

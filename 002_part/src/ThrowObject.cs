@@ -140,7 +140,7 @@ public class ThrowObject : MonoBehaviour
         heldObject.GetComponent<Collider>().enabled = true;
         heldObject = null;
 
-        hand.moveMask(holdPos);
+        hand.StartCoroutine(hand.moveMask(holdPos));
         hand.onBack = false;
     }
 
