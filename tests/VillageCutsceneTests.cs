@@ -11,11 +11,13 @@ public class VillageCutsceneTests
 {
     static GameObject Cutscenes => Host.Find("CutsceneManager");
     static TPRBController Player => Manager.Instance.player;
+    static readonly System.Collections.Generic.List<string> said = new System.Collections.Generic.List<string>();
 
     // The user's chapter choice on the menu, then the Village loads with that cutscene
     static T Chapter<T>(string button) where T : SankofaCutscene
     {
         Play.Start("Menu");
+        said.Clear();
         Engine.Frame();
         Play.Click("Canvas/Chapter " + button);
         Play.Until(() => Play.Scene == "Village", 3, "the Village");
@@ -29,6 +31,8 @@ public class VillageCutsceneTests
         for (float t = 0; t < seconds && !(cs.currentEventEnum == e && cs.eventIndex > after); t += 0.3f)
         {
             Engine.Run(0.3f);
+            string line = Host.Find("Canvas/DialoguePanel/Text").GetComponent<Text>().text;
+            if (Host.Find("Canvas/DialoguePanel").activeSelf && said.LastOrDefault() != line) said.Add(line);
             Host.Press("Fire");
             CloseFacts();
         }
@@ -96,6 +100,13 @@ public class VillageCutsceneTests
         Play.Until(() => Cutscenes.GetComponent<ChaseCutscene>().enabled, 3, "the chase");
         Assert.False(yam.enabled);
         Assert.Equal(3, Manager.Instance.spawner.DunkCount);
+        // every line once, in order, each with its voice
+        string[] from = { "I can offer you my help.", "You want to help me pick yams?", "Yeah . . . no.", "Try this...", "What is this?",
+            "Its my magic mask", "Good! Good!", "Terrific!", "Let's make a game", "That should be good enough", "You sure that's enough?", "Hey! Come back" };
+        Assert.Equal(20, said.Count);
+        Assert.All(from.Zip(said.Skip(8), (line, heard) => (line, heard)), p => Assert.StartsWith(p.line, p.heard));
+        Assert.Contains(Engine.Log, l => l.EndsWith(": player_voice"));
+        Assert.Contains(Engine.Log, l => l.EndsWith(": ananse_voice"));
     }
 
     [Fact]
@@ -121,6 +132,17 @@ public class VillageCutsceneTests
         Until(chase, E.DROP_ANANSIBASKET, 10);
         TalkUntil(chase, E.NEXT_SCENE, 20);
         Play.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex == 3, 3, "the Marketplace");
+    }
+
+    [Fact]
+    public void TheMarketEndChapterTurnsOnItsCameraAndMusicBesideTheIntro()
+    {
+        Chapter<MarketEndCutscene>("MarketEnd");
+        Transform cam = Host.Find("End Scene Camera").transform;
+        float z = cam.position.z;
+        Play.Until(() => Engine.Log.Contains("[audio] MarketEndMusic: market_end_music"), 2, "the end music");
+        Play.Until(() => cam.gameObject.activeSelf, 3, "the end scene camera");
+        Play.Until(() => cam.position.z > z + 1, 10, "the camera to move back");
     }
 
     [Fact]
@@ -158,8 +180,8 @@ public class VillageCutsceneTests
         int dunks = Manager.Instance.spawner.DunkCount, from = yam.eventIndex;
         for (int i = 0; i < 6 && !thrower.heldObject; i++)
         {
-            Transform yamAtHand = Engine.AllObjects().Where(g => g.activeInHierarchy && g.layer == 11 && g.GetComponent<YamSplatter>() && !g.transform.parent)
-                .Concat(Engine.AllObjects().Where(g => g.activeInHierarchy && g.CompareTag("Yam") && g.layer == 9)).First().transform;
+            Transform yamAtHand = Engine.AllObjects().Where(g => g.activeInHierarchy && g.layer == 11 && g.GetComponent<YamSplatter>() && (!g.transform.parent || g.transform.parent.name == "YamSpawner"))
+                .OrderBy(g => Vector3.Distance(g.transform.position, Player.transform.position)).Concat(Engine.AllObjects().Where(g => g.activeInHierarchy && g.CompareTag("Yam") && g.layer == 9)).First().transform;
             Face(yamAtHand);
             Host.Press("E");
             Engine.Run(2);

@@ -171,6 +171,7 @@ public abstract class SankofaCutscene : MonoBehaviour
         thrower = Singleton<Manager>.Instance.thrower;
         spawner = Singleton<Manager>.Instance.spawner;
         navPlayer = player.GetComponent<NavMeshAgent>();
+        ref_playerAudio = player.GetComponent<AudioPlayer>();
         if (navAnansi)
         {
             anansiBasket = navAnansi.transform.Find("AnansiBasket");
@@ -380,7 +381,7 @@ public abstract class SankofaCutscene : MonoBehaviour
                 AISpider.GetComponent<AISpiderMovementController>().DestroySpider();
                 break;
             case EventEnum.SWITCH_CAMERA:
-                if (GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>() != null)
+                if (this is AnanseIntroCutscene)
                 {
                     GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>().toIntroCamera = true;
                     GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>().cam = (int)e.myParams[0];
@@ -413,7 +414,7 @@ public abstract class SankofaCutscene : MonoBehaviour
                 introText.GetComponent<Text>().text = anansiDialogue[anansiDialogueIndex++];
                 break;
             case EventEnum.BEGIN_CAMERA_ZOOM_OUT:
-                if (GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>() != null)
+                if (this is AnanseIntroCutscene)
                 {
                     GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>().beginScrollOut = true;
                 }
@@ -427,7 +428,7 @@ public abstract class SankofaCutscene : MonoBehaviour
                     GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>().beginScrollDown = !toScrollDown;
                 break;
             case EventEnum.TOGGLE_INTRO_MUSIC:
-                if (GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>() != null)
+                if (this is AnanseIntroCutscene)
                 {
                     GameObject.Find("CutsceneManager").GetComponent<AnanseIntroCutscene>().playMusic = false;
                 }

@@ -92,6 +92,10 @@ public class YamCutscene : SankofaCutscene{
 		new SankofaCutscene.SankofaEvent (EventEnum.ANANSE_SPEAK, 300f, false),										// 4
 			new SankofaCutscene.SankofaEvent (EventEnum.SWITCH_ANANSE_CAMERA, new float[1]{2}, 0f, false),
 			new SankofaCutscene.SankofaEvent (EventEnum.PLAYER_SPEAK, 300f, false),
+			new SankofaCutscene.SankofaEvent (EventEnum.SWITCH_ANANSE_CAMERA, new float[1]{1}, 0f, false),
+			new SankofaCutscene.SankofaEvent (EventEnum.ANANSE_SPEAK, 300f, false),
+			new SankofaCutscene.SankofaEvent (EventEnum.SWITCH_ANANSE_CAMERA, new float[1]{2}, 0f, false),
+			new SankofaCutscene.SankofaEvent (EventEnum.PLAYER_SPEAK, 300f, false),
                                                         new SankofaCutscene.SankofaEvent (EventEnum.SWITCH_ANANSE_CAMERA, new float[1]{1}, 0f, false),
                                                         new SankofaCutscene.SankofaEvent (EventEnum.ANANSE_SPEAK, 300f, false),	
 			new SankofaCutscene.SankofaEvent (EventEnum.ANANSE_SPEAK, 300f, false),										// 5
