@@ -101,6 +101,14 @@ public static class Build
         return t;
     }
 
+    // A control's label, stretched over the control as in Unity: a press on it goes to its own control.
+    static Text Label(string name, GameObject control, string text)
+    {
+        Text t = Text(name, control.transform, text, control.transform.position.x, control.transform.position.y);
+        ((RectTransform)t.transform).sizeDelta = ((RectTransform)control.transform).sizeDelta;
+        return t;
+    }
+
     public static Image Image(string name, Transform parent, string sprite = null, float x = 960, float y = 540, bool active = true, float alpha = 1, float w = 100, float h = 100)
     {
         GameObject go = Ui(name, parent, x, y, w, h, active);
@@ -116,7 +124,7 @@ public static class Build
         go.AddComponent<Image>();
         Button b = go.AddComponent<Button>();
         if (onClick != null) b.onClick.AddListener(onClick);
-        if (label != null) Text("Text", go.transform, label, x, y);
+        if (label != null) Label("Text", go, label);
         return b;
     }
 
@@ -142,7 +150,7 @@ public static class Build
         go.AddComponent<Image>();
         Dropdown d = go.AddComponent<Dropdown>();
         foreach (string o in options) d.options.Add(new Dropdown.OptionData(o));
-        Text label = Text("Label", go.transform, d.options.Count > 0 ? d.options[0].text : "", x, y);
+        Text label = Label("Label", go, d.options.Count > 0 ? d.options[0].text : "");
         d.captionText = label;
         // The template that Unity copies into "Dropdown List" while the list is open.
         GameObject template = Ui("Template", go.transform, x, y - 120, 160, 200, false);
