@@ -49,18 +49,43 @@ public class CharacterSelectTests
         Assert.False(Host.Find("NameController").GetComponent<CalculateName>().validName);
     }
 
+    // The left stick moves the controller cursor onto a point of the screen.
+    static void CursorTo(Vector3 at)
+    {
+        Transform cursor = Host.Find("CursorObject").transform;
+        for (int i = 0; i < 300 && cursor.position != at; i++)
+        {
+            Input.SetAxis("LeftJoystickX", Mathf.Clamp((at.x - cursor.position.x) / 10, -1, 1));
+            Input.SetAxis("LeftJoystickY", -Mathf.Clamp((at.y - cursor.position.y) / 10, -1, 1));
+            Engine.Frame();
+        }
+        Input.SetAxis("LeftJoystickX", 0);
+        Input.SetAxis("LeftJoystickY", 0);
+    }
+
+    // Opens the dropdown with the cursor, scrolls its list with the right stick until `shown` is in it, presses `item`.
+    static void PickWithController(string dropdown, string shown, string item)
+    {
+        CursorTo(Host.Find(dropdown).transform.position);
+        Host.Press("Interact");
+        Input.SetAxis("RightJoystickY", 1);
+        Play.Until(() => GameObject.Find(dropdown + "/Dropdown List/" + shown) != null, 5, shown + " in the list");
+        Input.SetAxis("RightJoystickY", 0);
+        CursorTo(GameObject.Find(dropdown + "/Dropdown List/" + item).transform.position);
+        Host.Press("Interact");
+    }
+
     [Fact]
-    public void TheRightStickScrollsAnOpenDropdownList()
+    public void TheControllerCursorAndRightStickPickTheBirthday()
     {
         Play.Start("CharacterSelect");
         WaitForTheBirthday();
         Input.PlugController(true);
-        Play.Click("Canvas/CharacterSelectPanel/DayDropdown");
-        Engine.Frame();
-        Scrollbar bar = Host.Find("DayDropdown/Dropdown List/Scrollbar").GetComponent<Scrollbar>();
-        float before = bar.value;
-        Input.SetAxis("RightJoystickY", 1);
-        Engine.Run(1);
-        Assert.True(bar.value > before);
+        PickWithController("MonthDropdown", "Item 12: December", "Item 12: December");
+        PickWithController("DayDropdown", "Item 25: 25", "Item 19: 19");   // the list lies over the submit button
+        PickWithController("YearDropdown", "Item 51: 2000", "Item 51: 2000");
+        CursorTo(Host.Find("SubmitBirthday").transform.position);
+        Host.Press("Interact");
+        Assert.Equal("Abenaa", PlayerPrefs.GetString("name"));   // 19 December 2000 was a Tuesday
     }
 }

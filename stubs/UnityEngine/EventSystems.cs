@@ -33,7 +33,8 @@ namespace UnityEngine.EventSystems
                 if (m.enabled) m.Process();
         }
 
-        /// <summary>The active UI graphics (raycast targets) whose screen rectangle holds the pointer, topmost first.</summary>
+        /// <summary>The active UI graphics (raycast targets) whose screen rectangle holds the pointer, topmost first:
+        /// by their canvas's sortingOrder, then the later drawn.</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
@@ -47,6 +48,17 @@ namespace UnityEngine.EventSystems
                 if (at.x >= p.x - hw && at.x <= p.x + hw && at.y >= p.y - hh && at.y <= p.y + hh)
                     raycastResults.Insert(0, new RaycastResult { gameObject = g }); // later drawn on top
             }
+            List<RaycastResult> sorted = raycastResults.OrderByDescending(r => SortingOrder(r.gameObject.transform)).ToList();
+            raycastResults.Clear();
+            raycastResults.AddRange(sorted);
+        }
+
+        // The sortingOrder of the nearest canvas above the object.
+        static int SortingOrder(Transform t)
+        {
+            for (; t != null; t = t.parent)
+                if (t.GetComponent<Canvas>() is Canvas c) return c.sortingOrder;
+            return 0;
         }
     }
 

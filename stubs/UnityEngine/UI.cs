@@ -6,7 +6,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public class Canvas : Behaviour { }
+    public class Canvas : Behaviour
+    {
+        /// <summary>A canvas with a higher order is drawn, and hit, above the others (the open dropdown list's is 30000).</summary>
+        public int sortingOrder;
+    }
 }
 
 namespace UnityEngine.UI
@@ -96,11 +100,13 @@ namespace UnityEngine.UI
         public List<OptionData> options = new List<OptionData>();
         /// <summary>The Text that shows the chosen option.</summary>
         public Text captionText;
-        /// <summary>The inactive child that Show copies as the open list, "Dropdown List" (its Scrollbar scrolls the options).</summary>
+        /// <summary>The inactive child that Show copies as the open list, "Dropdown List" (its Scrollbar scrolls the items).</summary>
         public RectTransform template;
         public DropdownEvent onValueChanged = new DropdownEvent();
         int m_Value;
         GameObject list;
+        readonly List<GameObject> items = new List<GameObject>();
+        const float itemHeight = 20;
 
         public int value
         {
@@ -121,13 +127,45 @@ namespace UnityEngine.UI
             if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text;
         }
 
-        /// <summary>Opens the list: a copy of the template named "Dropdown List".</summary>
+        /// <summary>Opens the list: a copy of the template named "Dropdown List" on a canvas above the others,
+        /// holding an item per option, "Item 3: March".</summary>
         public void Show()
         {
             if (list != null || template == null || !isActiveAndEnabled || !IsInteractable()) return;
             list = Instantiate(template.gameObject, transform);
             list.name = "Dropdown List";
+            list.AddComponent<Canvas>().sortingOrder = 30000;
+            items.Clear();
+            for (int i = 0; i < options.Count; i++)
+            {
+                var item = new GameObject("Item " + i + ": " + options[i].text, typeof(RectTransform));
+                item.transform.SetParent(list.transform, false);
+                ((RectTransform)item.transform).sizeDelta = new Vector2(template.sizeDelta.x, itemHeight);
+                item.AddComponent<Text>().text = options[i].text;
+                DropdownItem di = item.AddComponent<DropdownItem>();
+                di.dropdown = this;
+                di.index = i;
+                items.Add(item);
+            }
             list.SetActive(true);
+            LateUpdate();
+        }
+
+        // The open list shows the items that fit in it, from the one its Scrollbar is scrolled to
+        // (0 the top of the list, 1 the bottom); the others are hidden, as Unity's viewport masks them.
+        void LateUpdate()
+        {
+            if (list == null) return;
+            var box = (RectTransform)list.transform;
+            int rows = (int)(box.sizeDelta.y / itemHeight);
+            Scrollbar bar = list.GetComponentInChildren<Scrollbar>();
+            int first = bar == null ? 0 : Mathf.RoundToInt(bar.value * Mathf.Max(0, items.Count - rows));
+            float top = box.position.y + box.sizeDelta.y / 2 - itemHeight / 2;
+            for (int i = 0; i < items.Count; i++)
+            {
+                items[i].SetActive(i >= first && i < first + rows);
+                items[i].transform.position = new Vector3(box.position.x, top - (i - first) * itemHeight, 0);
+            }
         }
 
         public void Hide()
@@ -140,5 +178,18 @@ namespace UnityEngine.UI
         // Unity's blocker around the list would.
         public virtual void OnPointerClick(PointerEventData eventData) { if (list != null) Hide(); else Show(); }
         public virtual void OnSubmit(BaseEventData eventData) { if (list != null) Hide(); else Show(); }
+
+        // An item of the open list: a press chooses its option and closes the list.
+        public class DropdownItem : MonoBehaviour, IPointerClickHandler, ISubmitHandler
+        {
+            internal Dropdown dropdown;
+            internal int index;
+            public virtual void OnPointerClick(PointerEventData eventData) => OnSubmit(eventData);
+            public virtual void OnSubmit(BaseEventData eventData)
+            {
+                dropdown.value = index;
+                dropdown.Hide();
+            }
+        }
     }
 }
