@@ -134,7 +134,7 @@ public static class Host
         foreach (Component c in g.GetComponents<Component>())
         {
             if (c is Transform) continue;
-            string state = c is Behaviour b ? (b.enabled ? "" : " (disabled)") : "";
+            string state = (c is Behaviour b && !b.enabled) || (c is Renderer r && !r.enabled) ? " (disabled)" : "";
             Console.WriteLine("  " + c.GetType().Name + state);
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                 Console.WriteLine("    " + f.Name + " = " + Describe(f.GetValue(c)));
