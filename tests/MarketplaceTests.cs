@@ -82,6 +82,16 @@ public class MarketplaceTests
         Assert.Null(Host.Find("Adinkra Cloth Game/Adinkra Panel/Panel/Dono/Lock"));
         Assert.Null(Host.Find("Inventory Panel/Adinkra Panel/Panel 1/Panel/Dono button/Lock"));
         Assert.True(Host.Find("Adinkra Cloth Game/Adinkra Panel/Panel/Dono").GetComponent<Button>().enabled);
+        Engine.Run(2);
+        Assert.Equal(5, drum.ai_moves.Count); // the drummer plays no more after the result
+
+        Click("Canvas/Dono/Reset");
+        Click("Canvas/Dono/Easy");
+        Play.Until(() => drum.playersTurn, 10, "the player's turn");
+        Host.Press(keys[drum.ai_moves[0].name]);
+        Click("Canvas/Dono/Reset"); // while the drummer's next turn is pending
+        Engine.Run(2);
+        Assert.Empty(drum.ai_moves);
     }
 
     [Fact]

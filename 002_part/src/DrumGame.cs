@@ -156,6 +156,7 @@ public class DrumGame : MonoBehaviour
             }
             gameObject.transform.Find("Win Panel").gameObject.SetActive(true);
             turn = 0;
+            StopAllCoroutines();
         }
         else
         {
@@ -357,6 +358,7 @@ public class DrumGame : MonoBehaviour
     //Reset game variables
     public void resetGame()
     {
+        StopAllCoroutines();
         playersTurn = false;
         start = false;
         aiDrumHit = false;

@@ -315,6 +315,10 @@ namespace UnityEngine
         {
             foreach (Coroutine c in coroutines.Where(c => c.owner == mb && c.root == routine).ToList()) Finish(c);
         }
+        internal static void StopAllCoroutines(MonoBehaviour mb)
+        {
+            foreach (Coroutine c in coroutines.Where(c => c.owner == mb).ToList()) Finish(c);
+        }
 
         internal static void Invoke(MonoBehaviour mb, string method, float delay) => invokes.Add((mb, method, Time.time + delay));
 

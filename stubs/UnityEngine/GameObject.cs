@@ -114,6 +114,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
         public void Invoke(string method, float time) => Engine.Invoke(this, method, time);
     }
 
