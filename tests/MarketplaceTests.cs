@@ -157,19 +157,24 @@ public class MarketplaceTests
         Engine.Frame();
         Assert.Null(game.Find("Cloth Workspace/Selected/Sankofa"));
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0 }, game.Find("Control Panel").GetComponent<AdinkraController>().spaces);
+        Assert.False(game.Find("Control Panel").GetComponent<AdinkraController>().isSelected);
     }
 
     [Fact]
     public void AFullClothRefusesASymbolClearEmptiesItAndAnotherClothChangesTheLayout()
     {
         Transform game = OpenClothGame("Dono");
+        AdinkraController controller = game.Find("Control Panel").GetComponent<AdinkraController>();
         for (int i = 0; i < 7; i++) Click("Adinkra Cloth Game/Adinkra Panel/Panel/Dono");
         Engine.Frame();
         Transform workspace = game.Find("Cloth Workspace");
         Assert.Equal(6, workspace.Find("Selected").childCount + workspace.Find("NotSelected").childCount);
+        Assert.False(controller.isSelected);
+        Click("Adinkra Cloth Game/Cloth Workspace/NotSelected/Dono");
         Click("Adinkra Cloth Game/Control Panel/Clear");
         Engine.Frame();
         Assert.Equal(0, workspace.Find("Selected").childCount + workspace.Find("NotSelected").childCount);
+        Assert.False(controller.isSelected);
         Click("Adinkra Cloth Game/Cloth Panel/Cloth 3");
         Assert.True(Active("Adinkra Cloth Game/Cloth Workspace/adinkra3"));
         Assert.False(Active("Adinkra Cloth Game/Cloth Workspace/adinkra1"));

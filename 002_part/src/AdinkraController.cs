@@ -115,6 +115,7 @@ public class AdinkraController : MonoBehaviour
             // symbol is visited and freed in one call.
             Destroy(symbol.gameObject);
         }
+        isSelected = false;
     }
 
     /// <summary>
@@ -141,6 +142,7 @@ public class AdinkraController : MonoBehaviour
         {
             spaces[i] = 0;
         }
+        isSelected = false;
     }
     /// <summary>
     /// Switches the active layout by replacing the reference only. spaces keeps its values and

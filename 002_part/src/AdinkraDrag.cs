@@ -57,6 +57,7 @@ public class AdinkraDrag : MonoBehaviour {
                         break;
                     } else if (i == 5) {
                         Destroy(adinkra_symbol);
+                        controlPanel.GetComponent<AdinkraController>().isSelected = false;
                     }
                 }
                 break;
@@ -70,6 +71,7 @@ public class AdinkraDrag : MonoBehaviour {
                         break;
                     } else if (i == 6) {
                         Destroy(adinkra_symbol); // destroy 
+                        controlPanel.GetComponent<AdinkraController>().isSelected = false;
                     }
                 }
                 break;
@@ -83,6 +85,7 @@ public class AdinkraDrag : MonoBehaviour {
                         break;
                     } else if (i == 7) {
                         Destroy(adinkra_symbol); // destroy 
+                        controlPanel.GetComponent<AdinkraController>().isSelected = false;
                     }
                 }
                 break;
@@ -96,6 +99,7 @@ public class AdinkraDrag : MonoBehaviour {
                         break;
                     } else if (i == 5) {
                         Destroy(adinkra_symbol); // destroy 
+                        controlPanel.GetComponent<AdinkraController>().isSelected = false;
                     }
                 }
                 break;
@@ -110,6 +114,7 @@ public class AdinkraDrag : MonoBehaviour {
                         break;
                     } else if (i == 7) {
                         Destroy(adinkra_symbol); // destroy 
+                        controlPanel.GetComponent<AdinkraController>().isSelected = false;
                     }
                 }
                 break;
