@@ -82,6 +82,16 @@ public class MarketplaceTests
         Assert.Null(Host.Find("Adinkra Cloth Game/Adinkra Panel/Panel/Dono/Lock"));
         Assert.Null(Host.Find("Inventory Panel/Adinkra Panel/Panel 1/Panel/Dono button/Lock"));
         Assert.True(Host.Find("Adinkra Cloth Game/Adinkra Panel/Panel/Dono").GetComponent<Button>().enabled);
+        Engine.Run(2);
+        Assert.Equal(5, drum.ai_moves.Count); // the drummer plays no more after the result
+
+        Click("Canvas/Dono/Reset");
+        Click("Canvas/Dono/Easy");
+        Play.Until(() => drum.playersTurn, 10, "the player's turn");
+        Host.Press(keys[drum.ai_moves[0].name]);
+        Click("Canvas/Dono/Reset"); // while the drummer's next turn is pending
+        Engine.Run(2);
+        Assert.Empty(drum.ai_moves);
     }
 
     [Fact]
@@ -147,19 +157,24 @@ public class MarketplaceTests
         Engine.Frame();
         Assert.Null(game.Find("Cloth Workspace/Selected/Sankofa"));
         Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0 }, game.Find("Control Panel").GetComponent<AdinkraController>().spaces);
+        Assert.False(game.Find("Control Panel").GetComponent<AdinkraController>().isSelected);
     }
 
     [Fact]
     public void AFullClothRefusesASymbolClearEmptiesItAndAnotherClothChangesTheLayout()
     {
         Transform game = OpenClothGame("Dono");
+        AdinkraController controller = game.Find("Control Panel").GetComponent<AdinkraController>();
         for (int i = 0; i < 7; i++) Click("Adinkra Cloth Game/Adinkra Panel/Panel/Dono");
         Engine.Frame();
         Transform workspace = game.Find("Cloth Workspace");
         Assert.Equal(6, workspace.Find("Selected").childCount + workspace.Find("NotSelected").childCount);
+        Assert.False(controller.isSelected);
+        Click("Adinkra Cloth Game/Cloth Workspace/NotSelected/Dono");
         Click("Adinkra Cloth Game/Control Panel/Clear");
         Engine.Frame();
         Assert.Equal(0, workspace.Find("Selected").childCount + workspace.Find("NotSelected").childCount);
+        Assert.False(controller.isSelected);
         Click("Adinkra Cloth Game/Cloth Panel/Cloth 3");
         Assert.True(Active("Adinkra Cloth Game/Cloth Workspace/adinkra3"));
         Assert.False(Active("Adinkra Cloth Game/Cloth Workspace/adinkra1"));
