@@ -84,6 +84,8 @@ public class MarketplaceTests
         Assert.True(Host.Find("Adinkra Cloth Game/Adinkra Panel/Panel/Dono").GetComponent<Button>().enabled);
         Engine.Run(2);
         Assert.Equal(5, drum.ai_moves.Count); // the drummer plays no more after the result
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(drum.drum1H.GetComponent<Image>().enabled || drum.drum2H.GetComponent<Image>().enabled || drum.drum3H.GetComponent<Image>().enabled || drum.drum4H.GetComponent<Image>().enabled);
 
         Click("Canvas/Dono/Reset");
         Click("Canvas/Dono/Easy");
@@ -92,6 +94,7 @@ public class MarketplaceTests
         Click("Canvas/Dono/Reset"); // while the drummer's next turn is pending
         Engine.Run(2);
         Assert.Empty(drum.ai_moves);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -157,6 +157,8 @@ public class DrumGame : MonoBehaviour
             gameObject.transform.Find("Win Panel").gameObject.SetActive(true);
             turn = 0;
             StopAllCoroutines();
+            Time.timeScale = 1f;
+            for (int drum = 1; drum <= 4; drum++) disableHighlight(drum);
         }
         else
         {
@@ -359,6 +361,7 @@ public class DrumGame : MonoBehaviour
     public void resetGame()
     {
         StopAllCoroutines();
+        Time.timeScale = 1f;
         playersTurn = false;
         start = false;
         aiDrumHit = false;
