@@ -105,7 +105,6 @@ namespace UnityEngine.UI
         public DropdownEvent onValueChanged = new DropdownEvent();
         int m_Value;
         GameObject list;
-        readonly List<GameObject> items = new List<GameObject>();
         const float itemHeight = 20;
 
         public int value
@@ -135,7 +134,6 @@ namespace UnityEngine.UI
             list = Instantiate(template.gameObject, transform);
             list.name = "Dropdown List";
             list.AddComponent<Canvas>().sortingOrder = 30000;
-            items.Clear();
             for (int i = 0; i < options.Count; i++)
             {
                 var item = new GameObject("Item " + i + ": " + options[i].text, typeof(RectTransform));
@@ -145,7 +143,6 @@ namespace UnityEngine.UI
                 DropdownItem di = item.AddComponent<DropdownItem>();
                 di.dropdown = this;
                 di.index = i;
-                items.Add(item);
             }
             list.SetActive(true);
             LateUpdate();
@@ -157,13 +154,14 @@ namespace UnityEngine.UI
         {
             if (list == null) return;
             var box = (RectTransform)list.transform;
+            DropdownItem[] items = list.GetComponentsInChildren<DropdownItem>(true);
             int rows = (int)(box.sizeDelta.y / itemHeight);
             Scrollbar bar = list.GetComponentInChildren<Scrollbar>();
-            int first = bar == null ? 0 : Mathf.RoundToInt(bar.value * Mathf.Max(0, items.Count - rows));
+            int first = bar == null ? 0 : Mathf.RoundToInt(bar.value * Mathf.Max(0, items.Length - rows));
             float top = box.position.y + box.sizeDelta.y / 2 - itemHeight / 2;
-            for (int i = 0; i < items.Count; i++)
+            for (int i = 0; i < items.Length; i++)
             {
-                items[i].SetActive(i >= first && i < first + rows);
+                items[i].gameObject.SetActive(i >= first && i < first + rows);
                 items[i].transform.position = new Vector3(box.position.x, top - (i - first) * itemHeight, 0);
             }
         }
