@@ -178,6 +178,7 @@ public static class Build
         CursorController cc = go.AddComponent<CursorController>();
         cc.enabled = false;
         GameObject cursor = Image("CursorObject", canvas, null, Screen.width / 2f, Screen.height / 2f, false, 1, 20, 20).gameObject;
+        Image("Cursor", cursor.transform, "cursor", cursor.transform.position.x, cursor.transform.position.y, true, 1, 20, 20); // its pointer picture
         cc.eventSystem = es;
         cc.CurrentCanvas = canvas.GetComponent<Canvas>();
         cc.CursorObject = cursor;

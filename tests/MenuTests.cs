@@ -96,5 +96,11 @@ public class MenuTests
         Input.SetAxis("LeftJoystickY", 0);
         Host.Press("Interact");
         Assert.NotNull(GameObject.Find("Canvas/Options/Panel"));
+
+        // Unplugged, the mouse takes over again
+        Input.PlugController(false);
+        Engine.Frame();
+        Assert.False(cursor.activeInHierarchy);
+        Assert.True(Host.Find("EventSystem").GetComponent<UnityEngine.EventSystems.StandaloneInputModule>().enabled);
     }
 }

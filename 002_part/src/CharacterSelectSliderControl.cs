@@ -18,7 +18,7 @@ public class CharacterSelectSliderControl : MonoBehaviour {
 		if (CurrentSliderSelected != null) {
 			bool ControllerConnected = false;
 			string[] joysticks = Input.GetJoystickNames();
-			if (joysticks.Length > 0)
+			if (System.Array.Exists(joysticks, name => name != string.Empty))
 			{
 				ControllerConnected = true;
 			}

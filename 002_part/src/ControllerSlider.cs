@@ -15,7 +15,7 @@ public class ControllerSlider : MonoBehaviour {
 	void Update () {
 			bool ControllerConnected = false;
 			string[] joysticks = Input.GetJoystickNames();
-			if (joysticks.Length > 0)
+			if (System.Array.Exists(joysticks, name => name != string.Empty))
 			{
 				ControllerConnected = true;
 			}

@@ -29,7 +29,7 @@ public class ControlsUIManager : MonoBehaviour {
 	{
 		bool ControllerConnected = false;
 		string[] joysticks = Input.GetJoystickNames();
-		if (joysticks.Length > 0)
+		if (System.Array.Exists(joysticks, name => name != string.Empty))
 		{
 			ControllerConnected = true;
 		}

@@ -73,7 +73,7 @@ public class CursorController: PointerInputModule {
 		{
 			if (m_RaycastResultCache[i].gameObject.name == "Cursor" || m_RaycastResultCache[i].gameObject.name == "CursorObject")
 			{
-				m_RaycastResultCache.RemoveAt(i);
+				m_RaycastResultCache.RemoveAt(i--);
 			}
 		}
 

@@ -12,7 +12,7 @@ public class InputModuleManager : MonoBehaviour {
     void Update () {
 		bool Joystick = false;
 		string[] JoystickNames = Input.GetJoystickNames();
-		if (JoystickNames.Length > 0)
+		if (System.Array.Exists(JoystickNames, name => name != string.Empty))
 		{
 			Joystick = true;
 		}
@@ -47,7 +47,7 @@ public class InputModuleManager : MonoBehaviour {
                 {
                     Cursor.visible = true;
                     ControllerCursor.SetActive(false);
-                    HaveLockedCursor = true;
+                    HaveLockedCursor = false;
                 }
             }
         }

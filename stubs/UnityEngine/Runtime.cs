@@ -44,7 +44,8 @@ namespace UnityEngine
         public static void Hold(string name) { if (held.Add(name)) pendingDown.Add(name); }
         public static void Release(string name) { if (held.Remove(name)) pendingUp.Add(name); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
-        public static void PlugController(bool plugged) { joysticks = plugged ? new[] { "Controller (Xbox One For Windows)" } : new string[0]; }
+        // As in Unity, an unplugged controller leaves a blank name in its slot.
+        public static void PlugController(bool plugged) { joysticks = plugged ? new[] { "Controller (Xbox One For Windows)" } : Array.ConvertAll(joysticks, _ => string.Empty); }
         internal static void BeginFrame()
         {
             down.Clear(); down.UnionWith(pendingDown); pendingDown.Clear();
