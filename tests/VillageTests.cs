@@ -63,6 +63,13 @@ public class VillageTests
         Assert.True(player.position.y > 2);
         Play.Until(() => Heard(": land_"), 2, "the landing sound");
         Assert.Equal(0, player.position.y, 1);
+
+        Build.Inspector(Player.GetComponent<TPRBController>(), "slidePrevention", false);
+        Walk("W", 1);
+        Engine.Run(2);
+        walked = player.position;
+        Engine.Run(1);
+        Assert.True(Vector3.Distance(walked, player.position) < 0.01f, "the player slides on at rest");
     }
 
     [Fact]
@@ -244,6 +251,17 @@ public class VillageTests
 
         Walk("S", 3);
         Play.Until(() => Play.Scene == "Marketplace", 2, "the Marketplace");
+
+        // A mover turned a quarter round goes its distance along its own right axis (world -Z) and waits there
+        Play.StartFree("Village");
+        mover = Host.Find("Moving Target").transform;
+        mover.rotation = Quaternion.Euler(0, 90, 0);
+        Vector3 from = mover.position;
+        Engine.Run(3.2f);
+        wait = Thrower.SecondsFromPosition(mover.position) + 0.5f;
+        Engine.Run(wait - 0.3f);
+        Assert.Equal(from.x, mover.position.x, 1);
+        Assert.Equal(from.z - 6, mover.position.z, 0);
     }
 
     [Fact]

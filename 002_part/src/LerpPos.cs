@@ -35,9 +35,9 @@ public class LerpPos : MonoBehaviour
         Vector3 pos = transform.position;
         switch (direction)
         {
-            case Direction.Up: return sign > 0 ? pos.y > pos2.y : pos.y < pos1.y;
-            case Direction.Right: return sign > 0 ? pos.x > pos2.x : pos.x < pos1.x;
-            case Direction.Forward: return sign > 0 ? pos.z > pos2.z : pos.z < pos1.z;
+            case Direction.Up: return sign > 0 ? Vector3.Dot(pos - pos2, dir) > 0 : Vector3.Dot(pos - pos1, dir) < 0;
+            case Direction.Right: return sign > 0 ? Vector3.Dot(pos - pos2, dir) > 0 : Vector3.Dot(pos - pos1, dir) < 0;
+            case Direction.Forward: return sign > 0 ? Vector3.Dot(pos - pos2, dir) > 0 : Vector3.Dot(pos - pos1, dir) < 0;
             default: return false;
         }
     }
@@ -66,7 +66,7 @@ public class LerpPos : MonoBehaviour
         }
         else
         {
-            transform.Translate(speed * sign * dir * Time.deltaTime, Space.Self);
+            transform.Translate(speed * sign * dir * Time.deltaTime, Space.World);
         }
     }
 

@@ -324,7 +324,7 @@ public class TPRBController : MonoBehaviour {
 			} else if (!hittingBees) // player NOT inputting anything, almost at rest, use kinematics
 		{
 			// decelerate player proportional to time form last input (time not held input)
-			float lerper = grounded ? timeTillRest * 2 : 0.95f; // don't use timeSinceInput in air
+			float lerper = grounded ? Mathf.Max(timeTillRest * 2, 0f) : 0.95f; // don't use timeSinceInput in air
 			Vector3 velo = myrb.velocity;
             myrb.velocity = new Vector3(velo.x * lerper, velo.y, velo.z * lerper);
 			
