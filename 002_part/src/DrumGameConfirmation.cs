@@ -59,6 +59,7 @@ public class DrumGameConfirmation : MonoBehaviour
 
     public void Unstuck()
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

@@ -58,6 +58,7 @@ public class DrumGameUISwitch : MonoBehaviour
 
     public void Unstuck()
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

@@ -82,6 +82,7 @@ public class EndSceneConfirmation : MonoBehaviour
     /// </summary>
     public void Unstuck()
     {
+        Time.timeScale = 1.0f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

@@ -70,6 +70,7 @@ public class InformationPanelMenu : MonoBehaviour
 
     public void Unstuck()
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

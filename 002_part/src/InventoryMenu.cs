@@ -106,6 +106,7 @@ public class InventoryMenu : MonoBehaviour
 
     public void Unstuck()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

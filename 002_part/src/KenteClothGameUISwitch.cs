@@ -104,6 +104,7 @@ public class KenteClothGameUISwitch : MonoBehaviour
 
     public void Unstuck()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 

@@ -69,6 +69,7 @@ public class KenteConfirmation : MonoBehaviour
 
     public void Unstuck()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 
