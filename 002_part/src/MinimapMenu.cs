@@ -49,7 +49,7 @@ public class MinimapMenu : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!IsActive || MinimapShowing || DialoguePanelIsVisible() || !InformationPanelIsVisible())
+        if (!IsActive || MinimapShowing || DialoguePanelIsVisible() || InformationPanelIsVisible())
         {
             return;
         }

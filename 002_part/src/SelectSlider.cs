@@ -22,7 +22,7 @@ public class SelectSlider : MonoBehaviour
     public void SetSelectedSlider(Slider NewSelectedSlider)
     {
       // Immediately deselect current slider before switching
-      if (CurrentSelectedSlider != null)
+      if (CurrentSelectedSlider != null && CurrentSelectedSlider.GetComponent<ControllerSlider>())
       {
          CurrentSelectedSlider.GetComponent<ControllerSlider>().IsSelected = false;
       }
@@ -43,7 +43,7 @@ public class SelectSlider : MonoBehaviour
     public void DeselectSlider()
     {
       // Immediately deselect current slider before ending selection entirely
-      if (CurrentSelectedSlider != null)
+      if (CurrentSelectedSlider != null && CurrentSelectedSlider.GetComponent<ControllerSlider>())
       {
          CurrentSelectedSlider.GetComponent<ControllerSlider>().IsSelected = false;
       }
