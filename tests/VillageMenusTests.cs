@@ -53,7 +53,7 @@ public class VillageMenusTests
         Input.Hold("W");
         Play.Until(() => Host.Find("Sankofa") == null, 2, "the symbol to be collected");
         Input.Release("W");
-        Assert.Contains("[audio] Sankofa: adinkra_collect", Engine.Log);
+        Assert.Contains("[audio] One shot audio: adinkra_collect", Engine.Log);
         Assert.Equal(new[] { "Sankofa" }, File.ReadAllLines(Path.Combine(data, "inventory.txt")));
         Assert.True(Shown("Canvas/Inventory Tutorial"));
         Assert.True(Shown("Canvas/First Adinkra Panel/Panel"));

@@ -90,6 +90,6 @@ public class AdinkraEffects : MonoBehaviour {
 
     public void playSound() {
         AudioSource _sound = GetComponent<AudioSource>();
-        _sound.Play();
+        AudioSource.PlayClipAtPoint(_sound.clip, transform.position, _sound.volume);
     }
 }

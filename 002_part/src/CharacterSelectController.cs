@@ -101,7 +101,7 @@ public class CharacterSelectController : MonoBehaviour {
 			Color current = fader.color;
 			current.a -= fadeSpeed;
 			fader.color = current;
-			if (current.a == 0) {
+			if (current.a <= 0) {
 				fadeIn = false;
 			}
 		}

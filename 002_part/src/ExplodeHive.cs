@@ -14,7 +14,7 @@ public class ExplodeHive : MonoBehaviour {
 	}
 
 	void OnCollisionEnter(Collision other){
-		if (other.transform.name.StartsWith ("Anansi") || other.transform.name == "Terrain") {
+		if (!exploded && (other.transform.name.StartsWith ("Anansi") || other.transform.name == "Terrain")) {
 			StartCoroutine (Explode ());
 		}
 	}

@@ -77,7 +77,7 @@ public class InventoryManager : MonoBehaviour
             } while (line != null);
 
 			theReader.Close();
-		} catch(Exception ex)
+		} catch(FileNotFoundException ex)
 		{
 			Debug.Log("File Not Found");
 		}

@@ -250,7 +250,7 @@ public abstract class SankofaCutscene : MonoBehaviour
                 SetAgentSpeedDest(navPlayer, walkSpeed, NextWaypoint(ref playerWaypoints, ref playerWaypointIndex));
                 break;
             case EventEnum.PLAYER_RUN:
-                SetAgentSpeedDest(navPlayer, 7f, NextWaypoint(ref playerWaypoints, ref playerWaypointIndex));
+                SetAgentSpeedDest(navPlayer, runSpeed, NextWaypoint(ref playerWaypoints, ref playerWaypointIndex));
                 break;
             case EventEnum.DIALOGUE_CLOSE:
                 dialogueManager.StopTalking();
@@ -367,7 +367,7 @@ public abstract class SankofaCutscene : MonoBehaviour
                 Vector3 angle2 = gate.transform.localEulerAngles;
                 angle2.y = 150;
                 Debug.Log(angle2);
-                gate.transform.Rotate(angle2);
+                gate.transform.localEulerAngles = angle2;
                 break;
             case EventEnum.MOVE_SPIDER:
                 cutsceneManager = GameObject.Find("CutsceneManager");

@@ -102,7 +102,7 @@ public class SaveAdinkraCloth : MonoBehaviour
         // previous image.
         File.WriteAllBytes(Application.persistentDataPath + "/../AdinkraCloth.jpg", _bytes);
 
-        MailMessage mail = new MailMessage();
+        using MailMessage mail = new MailMessage();
 
         mail.From = new MailAddress("cloth.sender@mail.example", "Sankofa");
         mail.To.Add(@emailAddress);
@@ -115,7 +115,7 @@ public class SaveAdinkraCloth : MonoBehaviour
 
         mail.Attachments.Add(new Attachment(Application.persistentDataPath + "/../" + filepath));
 
-        SmtpClient smtpServer = new SmtpClient(smtpHost);
+        using SmtpClient smtpServer = new SmtpClient(smtpHost);
         smtpServer.Port = smtpPort;
         smtpServer.Credentials = new System.Net.NetworkCredential("cloth.sender@mail.example", "YOUR_SMTP_PASSWORD");
         smtpServer.EnableSsl = true;

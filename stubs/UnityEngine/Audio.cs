@@ -50,6 +50,19 @@ namespace UnityEngine
             Engine.Print("[audio] " + name + ": " + c.name);
         }
 
+        /// <summary>Plays the clip on a new object at the position, destroyed once the clip has played.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            AudioSource source = go.AddComponent<AudioSource>();
+            source.playOnAwake = false;
+            source.clip = clip;
+            source.volume = volume;
+            source.Play();
+            Destroy(go, clip.length);
+        }
+
         public void Stop()
         {
             if (clip != null && playing) Engine.Print("[audio] " + name + ": stop " + clip.name);
