@@ -99,11 +99,11 @@ public class AdinkraController : MonoBehaviour
             // Index 1 of currPos is the digit after "a". A currPos shorter than two characters
             // makes this indexing throw, so every symbol under selected needs a slot name written
             // by makeMove or by whatever placed it.
-            char num = symbol.gameObject.GetComponent<AdinkraSymbolControl>().currPos[1];
+            char slotDigit = symbol.gameObject.GetComponent<AdinkraSymbolControl>().currPos[1];
             // GetNumericValue returns a double and gives -1 for a character that is not numeric.
             // The cast to int keeps a whole slot number such as 7 unchanged, and slot 7 becomes
             // index 6 below.
-            int pos = (int)Char.GetNumericValue(num);
+            int pos = (int)Char.GetNumericValue(slotDigit);
             Debug.Log(pos);
             // Zeroing the entry lets later moves of other symbols enter this slot. Without it the
             // slot would keep reading as taken after its symbol is gone, and every move test

@@ -127,36 +127,36 @@ public class AncestorHand : MonoBehaviour {
 
         lerping = false;
     }
-    IEnumerator GrabYam(Transform obj) {
+    IEnumerator GrabYam(Transform yam) {
         lerping = true;
 
-        transform.LookAt(obj);
-        yield return StartCoroutine(UtilityScripts.LerpTransform(transform, obj, speed));
-        obj.SetParent(transform);
+        transform.LookAt(yam);
+        yield return StartCoroutine(UtilityScripts.LerpTransform(transform, yam, speed));
+        yam.SetParent(transform);
 
-        Rigidbody objRB = obj.GetComponent<Rigidbody>();
-        if (objRB)
-            objRB.isKinematic = true;
+        Rigidbody yamRB = yam.GetComponent<Rigidbody>();
+        if (yamRB)
+            yamRB.isKinematic = true;
 
         yield return StartCoroutine(UtilityScripts.LerpTransform(transform, holdPos, speed));
 
-        if (objRB)
-            objRB.isKinematic = false;
+        if (yamRB)
+            yamRB.isKinematic = false;
         else
-            obj.gameObject.AddComponent<Rigidbody>();
+            yam.gameObject.AddComponent<Rigidbody>();
 
-        if (obj.position == transform.position)
+        if (yam.position == transform.position)
             Debug.Log("Correct");
 
         if (thrower) {
-            thrower.GrabObject(obj);
+            thrower.GrabObject(yam);
         } else {
-            obj.parent = null;
+            yam.parent = null;
         }
 
-        obj.SetParent(holdPos);
-        obj.localPosition = new Vector3(0.054f, -0.084f, -0.008f);
-        obj.localRotation = Quaternion.Euler(194f,16f,90f);
+        yam.SetParent(holdPos);
+        yam.localPosition = new Vector3(0.054f, -0.084f, -0.008f);
+        yam.localRotation = Quaternion.Euler(194f,16f,90f);
         yield return StartCoroutine(UtilityScripts.LerpTransform(transform, backPos, speed));
         onBack = true;
 

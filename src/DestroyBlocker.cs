@@ -3,11 +3,11 @@ using UnityEngine;
 public class DestroyBlocker : MonoBehaviour {
 
 	public void DestroyBlockerButton () {
-		GameObject obj = GameObject.Find("Blocker");
+		GameObject blocker = GameObject.Find("Blocker");
 
-		if (obj != null)
+		if (blocker != null)
 		{
-			Destroy(obj);
+			Destroy(blocker);
 		}
 	}
 	

@@ -13,8 +13,8 @@ public class LoadLevel : MonoBehaviour
 
     void Awake()
     {
-        GameObject obj = GameObject.Find("Overlay").gameObject;
-        fadeImage = obj.GetComponent<Image>();
+        GameObject overlay = GameObject.Find("Overlay").gameObject;
+        fadeImage = overlay.GetComponent<Image>();
         if (!PlayerPrefs.HasKey("name")) PlayerPrefs.SetString("name", "Girl");
     }
 

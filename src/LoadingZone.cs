@@ -9,10 +9,10 @@ public class LoadingZone : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        GameObject obj = GameObject.Find("LevelLoader");
-        if (obj)
+        GameObject levelLoader = GameObject.Find("LevelLoader");
+        if (levelLoader)
         {
-            loader = obj.GetComponent<LoadLevel>();
+            loader = levelLoader.GetComponent<LoadLevel>();
         }
 
         if (!loader)

@@ -364,10 +364,10 @@ public abstract class SankofaCutscene : MonoBehaviour
                 }
                 break;
             case SankofaCutscene.EventEnum.CLOSE_GATE:
-                Vector3 angle2 = gate.transform.localEulerAngles;
-                angle2.y = 150;
-                Debug.Log(angle2);
-                gate.transform.localEulerAngles = angle2;
+                Vector3 angles = gate.transform.localEulerAngles;
+                angles.y = 150;
+                Debug.Log(angles);
+                gate.transform.localEulerAngles = angles;
                 break;
             case EventEnum.MOVE_SPIDER:
                 cutsceneManager = GameObject.Find("CutsceneManager");
