@@ -9,13 +9,13 @@ using Boo.Lang;
 [Serializable]
 public class AudioZone : MonoBehaviour
 {
-    private string theCollider;
+    private string colliderTag;
     
     public virtual void OnTriggerEnter(Collider other)
     {
         // Only the tag is compared, so every collider tagged Player starts the sound.
-        this.theCollider = other.tag;
-        if (this.theCollider == "Player") {
+        this.colliderTag = other.tag;
+        if (this.colliderTag == "Player") {
             GetComponent<AudioSource>().Play();
             GetComponent<AudioSource>().loop = true;
         }
@@ -23,8 +23,8 @@ public class AudioZone : MonoBehaviour
     
     public virtual void OnTriggerExit(Collider other)
     {
-        this.theCollider = other.tag;
-        if (this.theCollider == "Player") {
+        this.colliderTag = other.tag;
+        if (this.colliderTag == "Player") {
             GetComponent<AudioSource>().Stop();
             GetComponent<AudioSource>().loop = false;
         }

@@ -9,12 +9,12 @@ using Boo.Lang;
 [Serializable]
 public class AudioZone_BK : MonoBehaviour
 {
-    private string theCollider;
+    private string colliderTag;
     
     public virtual void OnTriggerEnter(Collider other)
     {
-        this.theCollider = other.tag;
-        if (this.theCollider == "Player") {
+        this.colliderTag = other.tag;
+        if (this.colliderTag == "Player") {
             GetComponent<AudioSource>().Play();
             GetComponent<AudioSource>().loop = true;
         }
@@ -22,8 +22,8 @@ public class AudioZone_BK : MonoBehaviour
     
     public virtual void OnTriggerExit(Collider other)
     {
-        this.theCollider = other.tag;
-        if (this.theCollider == "Player") {
+        this.colliderTag = other.tag;
+        if (this.colliderTag == "Player") {
             // Stop cuts the sound without a fade, and clearing loop means a later Play without
             // re-entry runs once.
             GetComponent<AudioSource>().Stop();

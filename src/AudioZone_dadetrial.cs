@@ -12,22 +12,22 @@ using Boo.Lang;
 [Serializable]
 public class AudioZone_dadetrial : MonoBehaviour
 {
-    private string theCollider;
+    private string colliderTag;
     private AudioSource music;
-    private GameObject mainCamera;
-    private Single seconds = 2f;
+    private GameObject player;
+    private float seconds = 2f;
     public virtual void Start()
     {
-        mainCamera = GameObject.FindWithTag("Player");
-        this.music = this.GetComponent<AudioSource>() as AudioSource;
+        player = GameObject.FindWithTag("Player");
+        this.music = this.GetComponent<AudioSource>();
         this.music.enabled = true;
         this.music.volume = 1f;
     }
     
     public virtual void OnTriggerEnter(Collider other)
     {
-        this.theCollider = other.tag;
-        if (this.theCollider == "Player") {
+        this.colliderTag = other.tag;
+        if (this.colliderTag == "Player") {
             this.music.volume = 1f;
             GetComponent<AudioSource>().Play();
             GetComponent<AudioSource>().loop = true;
@@ -36,8 +36,8 @@ public class AudioZone_dadetrial : MonoBehaviour
     
     public virtual System.Collections.IEnumerator OnTriggerExit(Collider other)
     {
-        this.theCollider = other.tag;
-        if (this.theCollider == "Player") {
+        this.colliderTag = other.tag;
+        if (this.colliderTag == "Player") {
             // The fade starts from the volume at exit time.
             var initialVolume = this.music.volume;
             var t = 0.2f;
