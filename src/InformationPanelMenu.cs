@@ -144,17 +144,17 @@ public class InformationPanelMenu : MonoBehaviour
                 
     }
 
-    private void toggleNavMesh(Transform parent, bool enable)
+    private void toggleNavMesh(Transform parent, bool pause)
     {
         if (parent.GetComponent<NavMeshAgent>() != null)
         {
-            parent.GetComponent<Villager>().paused = enable;
+            parent.GetComponent<Villager>().paused = pause;
         }
         else
         {
             foreach (Transform child in parent)
             {
-                toggleNavMesh(child, enable);
+                toggleNavMesh(child, pause);
             }
         }
     }

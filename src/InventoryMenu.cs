@@ -168,31 +168,31 @@ public class InventoryMenu : MonoBehaviour
         if (aiPaused)
         {
             aiPaused = !aiPaused;
-            Transform villager = GameObject.Find("Villagers").transform;
-            toggleNavMesh(villager, false);
+            Transform villagers = GameObject.Find("Villagers").transform;
+            toggleNavMesh(villagers, false);
         }
         else
         {
             aiPaused = !aiPaused;
-            Transform villager = GameObject.Find("Villagers").transform;
-            toggleNavMesh(villager, true);
+            Transform villagers = GameObject.Find("Villagers").transform;
+            toggleNavMesh(villagers, true);
         }
     }
 
     /*
 * Sets the paused state of every villager with a NavMeshAgent below the given parent
 */
-    private void toggleNavMesh(Transform parent, bool enable)
+    private void toggleNavMesh(Transform parent, bool pause)
     {
         if (parent.GetComponent<UnityEngine.AI.NavMeshAgent>() != null)
         {
-            parent.GetComponent<Villager>().paused = enable;
+            parent.GetComponent<Villager>().paused = pause;
         }
         else
         {
             foreach (Transform child in parent)
             {
-                toggleNavMesh(child, enable);
+                toggleNavMesh(child, pause);
             }
         }
     }

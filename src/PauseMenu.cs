@@ -214,17 +214,17 @@ public class PauseMenu : MonoBehaviour
     /// set, and its own children are not searched. Example: Villagers &gt; Group &gt;
     /// Villager(agent) reaches the villager through Group.
     /// </summary>
-    private void toggleNavMesh(Transform parent, bool enable )
+    private void toggleNavMesh(Transform parent, bool pause )
     {
         if (parent.GetComponent<NavMeshAgent>() != null)
         {
-            parent.GetComponent<Villager>().paused = enable;
+            parent.GetComponent<Villager>().paused = pause;
         }
         else
         {
             foreach (Transform child in parent)
             {
-                toggleNavMesh(child , enable);
+                toggleNavMesh(child , pause);
             }
         }
     }
