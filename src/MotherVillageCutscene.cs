@@ -107,7 +107,7 @@ public class MotherVillageCutscene : SankofaCutscene {
             //minimap disable
             new SankofaEvent(SankofaCutscene.EventEnum.DISABLE_MINIMAP, 0f, false),
             //information panel open
-            new SankofaEvent(SankofaCutscene.EventEnum.SHOW_INFORMATION_PANEL, new int[]{1}, new string[]{"YAMS_INFORMATION_PAGE1"}, 0f, false),
+            new SankofaEvent(SankofaCutscene.EventEnum.SHOW_INFORMATION_PANEL, new int[]{(int)InformationPanelManager.InformationType.YAM}, new string[]{"YAMS_INFORMATION_PAGE1"}, 0f, false),
             //waits until in field
             new SankofaEvent(SankofaCutscene.EventEnum.WAIT_TIL_FIELD, 0f, true),
             //deconstruct ai spider

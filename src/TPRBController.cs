@@ -267,7 +267,7 @@ public class TPRBController : MonoBehaviour {
 		lastGrounded = grounded;
 			
 		Vector3 colliderCenter = tform.position + Vector3.up * 0.5f;
-		int hitNum = Physics.SphereCastNonAlloc (colliderCenter, 0.4f, Vector3.down, hitInfo, turnRate);
+		int hitNum = Physics.SphereCastNonAlloc (colliderCenter, 0.4f, Vector3.down, hitInfo, 0.2f);
 		grounded = hitNum > 0;
 		timeSinceGrounded += Time.deltaTime; // keep track of ground time
 		
@@ -337,7 +337,7 @@ public class TPRBController : MonoBehaviour {
 
 
 		// jump for real, also player is NOT hitjumping against something -> wall jumping
-		if (timeSinceHitJump < turnRate && timeSinceGrounded < turnRate && GetComponent<Targeter> ().targetLookingTowards == null) {
+		if (timeSinceHitJump < 0.2f && timeSinceGrounded < 0.2f && GetComponent<Targeter> ().targetLookingTowards == null) {
 			jumping = true;
 			myAnim.SetBool ("Jumping", true);
 				PlayJumpSound();
@@ -371,7 +371,7 @@ public class TPRBController : MonoBehaviour {
 
         if (!beeInfoShown)
         {
-            ShowInformationPanel(2, "HORNETS_INFORMATION_PAGE1");
+            ShowInformationPanel((int)InformationPanelManager.InformationType.HORNETS, "HORNETS_INFORMATION_PAGE1");
             beeInfoShown = true;
         }
         
