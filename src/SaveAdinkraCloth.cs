@@ -105,7 +105,7 @@ public class SaveAdinkraCloth : MonoBehaviour
         using MailMessage mail = new MailMessage();
 
         mail.From = new MailAddress("cloth.sender@mail.example", "Sankofa");
-        mail.To.Add(@emailAddress);
+        mail.To.Add(emailAddress);
         mail.Subject = "Adinkra Cloth";
         mail.Body = "Congratulations! You've created your very own adinkra cloth!";
 
